@@ -1,0 +1,117 @@
+// Stand-in for Unity (the host, absent here): the scene's root list, registered prefabs and assets, and the
+// frame loop with its input, driven by the host program (stubs/Player) and by the tests.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+	public static class StandIn
+	{
+		internal static List<GameObject> roots = new List<GameObject>();
+		internal static Dictionary<string, Object> assets = new Dictionary<string, Object>();
+		public static float FrameTime = 1f / 30f;
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+
+		/// <summary>Empties the scene, the registered assets and the input (a new start).</summary>
+		public static void Reset()
+		{
+			roots.Clear();
+			assets.Clear();
+			Input.ResetInputAxes();
+			Application.quitRequested = false;
+		}
+
+		/// <summary>What Resources.Load gives for the path (a prefab that stays out of the scene, or an asset).</summary>
+		public static void Register(string path, Object asset)
+		{
+			if (asset is GameObject go) roots.Remove(go);
+			assets[path] = asset;
+		}
+
+		/// <summary>Calls a message method (Start, Update, OnMouseDown ...) of the component when its class has one.</summary>
+		public static void Send(Component c, string message)
+		{
+			Type t = c.GetType();
+			if (!methods.TryGetValue((t, message), out MethodInfo m))
+				methods[(t, message)] = m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			m?.Invoke(c, null);
+		}
+
+		static List<Behaviour> Live()
+		{
+			var list = new List<Behaviour>();
+			var stack = new Stack<GameObject>();
+			for (int i = roots.Count - 1; i >= 0; i--) stack.Push(roots[i]);
+			while (stack.Count > 0)
+			{
+				GameObject go = stack.Pop();
+				if (go.destroyed || !go.activeSelf) continue;
+				foreach (Component c in go.components)
+					if (c is MonoBehaviour b && b.enabled) list.Add(b);
+				for (int i = go.transform.children.Count - 1; i >= 0; i--) stack.Push(go.transform.children[i].gameObject);
+			}
+			return list;
+		}
+
+		/// <summary>One frame: Start once on components not yet started, then Update on every enabled component of
+		/// every active object. Keys given are down for this frame only.</summary>
+		public static void RunFrame(params KeyCode[] keys)
+		{
+			Input.down.Clear();
+			foreach (KeyCode k in keys) Input.down.Add(k);
+			foreach (Behaviour b in Live())
+				if (!b.started && !b.destroyed) { b.started = true; Send(b, "Start"); }
+			foreach (Behaviour b in Live())
+				if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy) Send(b, "Update");
+			Input.down.Clear();
+		}
+
+		/// <summary>A click on an object: its button's onClick, else its OnMouseDown and OnMouseUp.</summary>
+		public static void Click(GameObject go)
+		{
+			Button b = go.GetComponent<Button>();
+			if (b != null) { b.onClick.Invoke(); return; }
+			foreach (Component c in go.components.ToArray()) { Send(c, "OnMouseDown"); Send(c, "OnMouseUp"); }
+		}
+
+		/// <summary>The first active object of the scene with that name (depth first).</summary>
+		public static GameObject Find(string name)
+		{
+			foreach (GameObject go in All())
+				if (go.name == name && go.activeInHierarchy) return go;
+			return null;
+		}
+
+		public static IEnumerable<GameObject> All()
+		{
+			var stack = new Stack<GameObject>();
+			for (int i = roots.Count - 1; i >= 0; i--) stack.Push(roots[i]);
+			while (stack.Count > 0)
+			{
+				GameObject go = stack.Pop();
+				yield return go;
+				for (int i = go.transform.children.Count - 1; i >= 0; i--) stack.Push(go.transform.children[i].gameObject);
+			}
+		}
+
+		/// <summary>The screen's stand-in: the non-empty text of every Text and TextMesh on an active object.</summary>
+		public static List<string> VisibleTexts()
+		{
+			var list = new List<string>();
+			foreach (GameObject go in All())
+			{
+				if (!go.activeInHierarchy) continue;
+				Text t = go.GetComponent<Text>();
+				if (t != null && t.enabled && !string.IsNullOrEmpty(t.text)) list.Add(t.text);
+				TextMesh m = go.GetComponent<TextMesh>();
+				if (m != null && !string.IsNullOrEmpty(m.text)) list.Add(m.text);
+			}
+			return list;
+		}
+
+		public static void SetMouse(Vector3 position) { Input.mousePosition = position; }
+		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
+	}
+}
