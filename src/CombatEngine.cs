@@ -500,7 +500,7 @@ public class CombatEngine:MonoBehaviour {
 			Debug.Log ("PHASE_MOVEUNIT = " + Status.Unit + " name = " + Units[Status.Unit].Ptr_ShapeShift.name);
 			// Guards, non-player units and player units under control are all moved by the AI.
 			// Only free player units get the buttons.
-			if(Units[Status.Unit].Ptr_ShapeShift.IsFlagOn(ShapeShifter.FLAG_GUARD) || Units[Status.Unit].alignment != 0 || Units[Status.Unit].Ptr_ShapeShift.Effects.HasEffect(Effect.EFFECT_CONTROLLED)) {
+			if(Units[Status.Unit].Ptr_ShapeShift.IsFlagOn(ShapeShifter.FLAG_GUARD) || Units[Status.Unit].alignment != 0 || Units[Status.Unit].Ptr_ShapeShift.Effects.HasEffect(EffectsClass.TYPE_BERZERK)) {
 				AutoMove(Status.Unit);
 			} else {
 				SetPlayerButtons(Status.Unit);
@@ -759,7 +759,7 @@ public class CombatEngine:MonoBehaviour {
 				viewevent.MoveHexLense(viewpos, Grid.TranslateHexToGridPos(viewpos), Grid.GetDrawOrderForHex(start), 10.0f);
 				
 				CombatEventClass unitappeartevent = new CombatEventClass();
-				unitappeartevent.type = CombatEventSystem.EVENT_ONSCREENUNIT;
+				unitappeartevent.type = EVENTS.SET_UNIT_SPRITE_VISIBILITY;
 				unitappeartevent.truefalse = true;
 				
 				
@@ -782,8 +782,8 @@ public class CombatEngine:MonoBehaviour {
 					CombatEventHandler.AddEvent(viewevent);
 					
 					CombatEventClass camclickevent = new CombatEventClass();
-					camclickevent.type = CombatEventSystem.EVENT_PLAYSOUND;
-					camclickevent.intvars.Add (CombatEventSystem.SOUND_CAMERASHUTTERCLICK);
+					camclickevent.type = EVENTS.PLAY_SOUND;
+					camclickevent.intvars.Add (AudioSound.CAMERASHUTTERCLICK);
 					CombatEventHandler.AddEvent(camclickevent);
 					
 					CombatEventHandler.AddEvent(unitappeartevent);
@@ -829,7 +829,7 @@ public class CombatEngine:MonoBehaviour {
 			
 			//check for poison
 			
-			if (Units[Status.Unit].Ptr_ShapeShift.Effects.HasEffect(Effect.EFFECT_POISONED)){
+			if (Units[Status.Unit].Ptr_ShapeShift.Effects.HasEffect(EffectsClass.TYPE_POISON)){
 				int dmg = Units[Status.Unit].Ptr_ShapeShift.TakePoisonDamage(false);
 				string tmpdmg = "";
 				tmpdmg += UsefulFunctions.ToMiniStat(dmg);
@@ -841,7 +841,7 @@ public class CombatEngine:MonoBehaviour {
 					DisplayRisingText(0.0f, tmpdmg, "CombatFX",30, 0.05f, new Color32(255, 255, 255, 255), new Vector2(0.006f,0.008f));
 			}
 			
-			if (Units[Status.Unit].Ptr_ShapeShift.Skills[ShapeShifter.SKILLTYPE_REGENERATION].Has()){
+			if (Units[Status.Unit].Ptr_ShapeShift.Skills[SkillLUTClass.HEALTH_REGEN].Has(true)){
 				int amt = Units[Status.Unit].Ptr_ShapeShift.RegenerateHealth();
 				if (amt > 0){
 					string tmpdmg = "";
@@ -855,7 +855,7 @@ public class CombatEngine:MonoBehaviour {
 				}
 			}
 			
-			if (Units[Status.Unit].Ptr_ShapeShift.Skills[ShapeShifter.SKILLTYPE_ENERGIZE].Has()){
+			if (Units[Status.Unit].Ptr_ShapeShift.Skills[SkillLUTClass.MAGIC_REGEN].Has(true)){
 				int amt = Units[Status.Unit].Ptr_ShapeShift.RegenerateMagic();
 				if (amt > 0){
 					string tmpdmg = "";
@@ -887,12 +887,12 @@ public class CombatEngine:MonoBehaviour {
 					letstakeaturn = false;
 					
 					CombatEventClass soundevent = new CombatEventClass();
-					soundevent.type = CombatEventSystem.EVENT_PLAYSOUND;
+					soundevent.type = EVENTS.PLAY_SOUND;
 					soundevent.intvars.Add(16);
 					CombatEventHandler.AddEvent(soundevent);
 
 					CombatEventClass flashevent = new CombatEventClass();
-					flashevent.type = CombatEventSystem.EVENT_ANIM_MULTIFLASH;
+					flashevent.type = EVENTS.FLASH_TARGET_COLOR;
 					foreach(Color tmpcol in DeathFlash){
 						flashevent.colors.Add (new ByteColor (tmpcol));
 					}
@@ -906,7 +906,7 @@ public class CombatEngine:MonoBehaviour {
 					CombatEventHandler.AddEvent(checkforlevelupwait);
 					
 					CombatEventClass removeevent = new CombatEventClass();
-					removeevent.type = CombatEventSystem.EVENT_ONSCREENUNIT;
+					removeevent.type = EVENTS.SET_UNIT_SPRITE_VISIBILITY;
 					removeevent.truefalse = false;
 					removeevent.units.Add(Units[Status.Unit]);
 					CombatEventHandler.AddEvent(removeevent);
@@ -921,7 +921,7 @@ public class CombatEngine:MonoBehaviour {
 					letstakeaturn = false;
 					
 					CombatEventClass soundevent = new CombatEventClass();
-					soundevent.type = CombatEventSystem.EVENT_PLAYSOUND;
+					soundevent.type = EVENTS.PLAY_SOUND;
 					soundevent.intvars.Add(16);
 					CombatEventHandler.AddEvent(soundevent);
 					
@@ -930,7 +930,7 @@ public class CombatEngine:MonoBehaviour {
 					CombatEventHandler.AddEvent(textevent);
 					
 					CombatEventClass flashevent = new CombatEventClass();
-					flashevent.type = CombatEventSystem.EVENT_ANIM_MULTIFLASH;
+					flashevent.type = EVENTS.FLASH_TARGET_COLOR;
 					foreach(Color tmpcol in DeathFlash){
 						flashevent.colors.Add (new ByteColor (tmpcol));
 					}
@@ -944,7 +944,7 @@ public class CombatEngine:MonoBehaviour {
 					CombatEventHandler.AddEvent(wait);
 					
 					CombatEventClass removeevent = new CombatEventClass();
-					removeevent.type = CombatEventSystem.EVENT_REMOVEUNITFROMBATTLE;
+					removeevent.type = EVENTS.DELETE_UNIT_FROM_COMBAT;
 					removeevent.units.Add(Units[Status.Unit]);
 					CombatEventHandler.AddEvent(removeevent);
 					
@@ -988,17 +988,17 @@ public class CombatEngine:MonoBehaviour {
 			if (fnd){
 				
 				CombatEventClass focusevent = new CombatEventClass();
-				Vector2 movepos = Grid.Hexes[Units[unittolevel].hex.y,Units[unittolevel].hex.x].GetPos();
-				focusevent.MoveHexLense(movepos, Grid.TranslateHexToGridPos(movepos), Grid.GetDrawOrderForHex(Units[unittolevel].hex), 8.0f);
+				Vector2 movepos_lvl = Grid.Hexes[Units[unittolevel].hex.y,Units[unittolevel].hex.x].GetPos();
+				focusevent.MoveHexLense(movepos_lvl, Grid.TranslateHexToGridPos(movepos_lvl), Grid.GetDrawOrderForHex(Units[unittolevel].hex), 8.0f);
 				CombatEventHandler.AddEvent(focusevent);
 				
 				CombatEventClass soundevent = new CombatEventClass();
-				soundevent.type = CombatEventSystem.EVENT_PLAYSOUND;
+				soundevent.type = EVENTS.PLAY_SOUND;
 				soundevent.intvars.Add(31);
 				CombatEventHandler.AddEvent(soundevent);
 				
 				CombatEventClass flashevent = new CombatEventClass();
-				flashevent.type = CombatEventSystem.EVENT_ANIM_MULTIFLASH;
+				flashevent.type = EVENTS.FLASH_TARGET_COLOR;
 				foreach(Color tmpcol in Ptr_MapEngineObj.GetComponent<MapEngine>().LevelUpFlash){
 					flashevent.colors.Add (new ByteColor (tmpcol));
 				}
@@ -1019,7 +1019,7 @@ public class CombatEngine:MonoBehaviour {
 				CombatEventHandler.AddEvent(wait);
 				
 				CombatEventClass eventd = new CombatEventClass();
-				eventd.type = CombatEventSystem.EVENT_LEVELUPWINDOW;
+				eventd.type = EVENTS.OPEN_UNIT_LEVEL_UP_WINDOW;
 				eventd.intvars.Add(unittolevel);
 				CombatEventHandler.AddEvent(eventd);
 				
@@ -1073,7 +1073,7 @@ public class CombatEngine:MonoBehaviour {
 				CombatEventHandler.AddEvent(focusevent);
 				
 				CombatEventClass unitpreturnevent = new CombatEventClass();
-				unitpreturnevent.type = CombatEventSystem.EVENT_UNITPRETURN;
+				unitpreturnevent.type = EVENTS.SELECT_UNIT;
 				unitpreturnevent.intvars.Add (nextunit);
 				CombatEventHandler.AddEvent(unitpreturnevent);
 				
@@ -1189,16 +1189,16 @@ public class CombatEngine:MonoBehaviour {
 		}
 		// A targeting type can both add to the flags and replace the hex list. The checks run in
 		// order, so a later match overrides an earlier one.
-		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillClass.ONENEMYUNIT ) 
+		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillLUTClass.TARGETS_ALL_IN_RANGE ) 
 		{
 			innerchecklos = true;
 			outerchecklos = true;
 		}
-		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillClass.ALLENEMYUNITSINAREA )
+		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillLUTClass.TARGETS_ALLIES_IN_RANGE )
 		{
 			outerchecklos = true;
 		}
-		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillClass.ALLALLYUNITS )
+		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillLUTClass.TARGETS_ALLIES_IGNORE_RANGE )
 		{
 			outerchecklos = true;
 			tmpvalids.Clear();
@@ -1223,7 +1223,7 @@ public class CombatEngine:MonoBehaviour {
 				tmpvalids.RemoveAll (delegate(Coords h){return ((h.x == Ptr_Caster.hex.x) && (h.y == Ptr_Caster.hex.y));});
 			}
 		}
-		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillClass.ALLENEMIESNEXTTO )
+		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillLUTClass.TARGETS_ENEMIES_AROUND_HEX )
 		{
 			innerchecklos = true;
 			if (isrange == false)
@@ -1235,15 +1235,15 @@ public class CombatEngine:MonoBehaviour {
 			}
 		}
 		
-		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillClass.EVERYBODY )
+		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillLUTClass.TARGETS_ENEMIES_IGNORE_RANGE )
 		{
 			innerchecklos = true;
 		}
-		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillClass.EVERYENEMY )
+		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillLUTClass.TARGETS_ENEMIES_IN_RANGE )
 		{
 			innerchecklos = true;
 		}
-		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillClass.SELF ){
+		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillLUTClass.TARGETS_SELF ){
 			outerchecklos = true;
 			tmpvalids.Clear();
 			tmpvalids.Add (new Coords(Ptr_Caster.hex.x,Ptr_Caster.hex.y,0));
@@ -1264,9 +1264,9 @@ public class CombatEngine:MonoBehaviour {
 			}
 		}
 		
-		// CROSSINGHEXES discards the unit filtering and keeps only hexes that are free and open to
+		// TARGETS_EMPTY_BATTLE_HEX discards the unit filtering and keeps only hexes that are free and open to
 		// units.
-		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillClass.CROSSINGHEXES )
+		if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[spellinfo.spell.type].targets == SkillLUTClass.TARGETS_EMPTY_BATTLE_HEX )
 		{
 			validsum.Clear ();
 			foreach(Coords hex in tmpvalids){
@@ -1340,7 +1340,7 @@ public class CombatEngine:MonoBehaviour {
 
 				if (Units[Status.Unit].Ptr_ShapeShift.IsFlagOn(ShapeShifter.FLAG_GUARD) == false && 
 					Units[Status.Unit].alignment == 0 &&
-					!Units[Status.Unit].Ptr_ShapeShift.Effects.HasEffect(Effect.EFFECT_CONTROLLED)
+					!Units[Status.Unit].Ptr_ShapeShift.Effects.HasEffect(EffectsClass.TYPE_BERZERK)
 				    ){
 					int total = 0;
 					int samt = 0;
@@ -1404,25 +1404,25 @@ public class CombatEngine:MonoBehaviour {
 			bool checkenemies = false;
 			bool checkallies = false;
 			
-			if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillClass.ONENEMYUNIT ) 
+			if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillLUTClass.TARGETS_ALL_IN_RANGE ) 
 			{
 				checkallies = true;
 				checkenemies = true;
 			}
-			if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillClass.ALLENEMYUNITSINAREA )
+			if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillLUTClass.TARGETS_ALLIES_IN_RANGE )
 			{
 				checkenemies = true;
 			}
-			if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillClass.ALLALLYUNITS )
+			if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillLUTClass.TARGETS_ALLIES_IGNORE_RANGE )
 			{
 				checkenemies = true;
 			}
 			
-			if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillClass.EVERYBODY )
+			if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillLUTClass.TARGETS_ENEMIES_IGNORE_RANGE )
 			{
 				checkallies = true;
 			}
-			if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillClass.EVERYENEMY )
+			if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillLUTClass.TARGETS_ENEMIES_IN_RANGE )
 			{
 				checkallies = true;
 			}
@@ -1452,9 +1452,9 @@ public class CombatEngine:MonoBehaviour {
 		} else {
 			HighlightSpellEffectRange( Units[Status.Unit], Status.spellinfo );
 			
-			if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillClass.SELF 
-				|| Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillClass.ALLALLYUNITS
-			    || Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillClass.ALLENEMIESNEXTTO){
+			if ( Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillLUTClass.TARGETS_SELF 
+				|| Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillLUTClass.TARGETS_ALLIES_IGNORE_RANGE
+			    || Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[info.spell.type].targets == SkillLUTClass.TARGETS_ENEMIES_AROUND_HEX){
 				Status.spellinfo.x = Units[Status.Unit].hex.x;
 				Status.spellinfo.y = Units[Status.Unit].hex.y;
 				CombatMoveClass amove = AIEngine.Skill(Status.spellinfo, Status.spellinfo.x, Status.spellinfo.y);

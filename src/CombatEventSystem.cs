@@ -960,7 +960,7 @@ public class CombatEventSystem
             {
                 Flash.Add(new ByteColor(C));
             }
-            TakeHitSingle(DAMAGETYPES.PHYSICAL, defender, defendhex, info.damage, speedmod, Flash, new Color32((byte)(255), (byte)(255), (byte)(255), (byte)(255)));
+            TakeHitSingle(EffectsClass.DAMAGE_PHYSICAL, defender, defendhex, info.damage, speedmod, Flash, new Color32((byte)(255), (byte)(255), (byte)(255), (byte)(255)));
 
         }
         else
@@ -1129,7 +1129,7 @@ public class CombatEventSystem
         CombatEventClass Hit = new CombatEventClass();
         Hit.type = EVENTS.HEX_EFFECT_STATIC;
         Hit.time = 0.5f;
-        if (damagetype == DAMAGETYPES.PHYSICAL)
+        if (damagetype == EffectsClass.DAMAGE_PHYSICAL)
         {
             Hit.intvars.Add(27);
         }
@@ -1158,9 +1158,9 @@ public class CombatEventSystem
         List<string> TextList = new List<string>();
         for (int i = 0; i < unitlist.Count; i++)
         {
-            if (damagetype == DAMAGETYPES.PHYSICAL)
+            if (damagetype == EffectsClass.DAMAGE_PHYSICAL)
             {
-                if (unitlist[i].Ptr_ShapeShift.Effects.HasEffect(EFFECTS.SHIELDHARDEN))
+                if (unitlist[i].Ptr_ShapeShift.Effects.HasEffect(EffectsClass.TYPE_WALL))
                 {
                     // A shield effect appears only when the unit has the armour that matches the
                     // damage type. If no unit is shielded, the effect event still runs but spawns
@@ -1169,9 +1169,9 @@ public class CombatEventSystem
                     if (!shieldsoundon) { AddEvent(ShieldUpSound); shieldsoundon = true; }
                 }
             }
-            else if(damagetype == DAMAGETYPES.MAGIC)
+            else if(damagetype == EffectsClass.DAMAGE_MAGICAL)
             {
-                if (unitlist[i].Ptr_ShapeShift.Effects.HasEffect(EFFECTS.MAGICARMOR))
+                if (unitlist[i].Ptr_ShapeShift.Effects.HasEffect(EffectsClass.TYPE_SHIELD))
                 {
                     Hit.hexes.Add(unitlist[i].hex);
                     if (!shieldsoundon) { AddEvent(ShieldUpSound); shieldsoundon = true; }
@@ -1298,15 +1298,15 @@ public class CombatEventSystem
     public void TakeHitSingle(int damagetype, CombatUnitClass unit, Coords hex, int damage, float speedmod, List<ByteColor> flash, Color32 TextColor)
     {
         // The shield effect and sound appear only when the armour matches the damage type:
-        // SHIELDHARDEN for physical, MAGICARMOR for magic.
-        if (damagetype == DAMAGETYPES.PHYSICAL)
+        // TYPE_WALL for physical, TYPE_SHIELD for magic.
+        if (damagetype == EffectsClass.DAMAGE_PHYSICAL)
         {
-            if (unit.Ptr_ShapeShift.Effects.HasEffect(EFFECTS.SHIELDHARDEN))
+            if (unit.Ptr_ShapeShift.Effects.HasEffect(EffectsClass.TYPE_WALL))
             {
                 CombatEventClass Hit = new CombatEventClass();
                 Hit.type = EVENTS.HEX_EFFECT_STATIC;
                 Hit.time = 0.5f;
-                if (damagetype == DAMAGETYPES.PHYSICAL)
+                if (damagetype == EffectsClass.DAMAGE_PHYSICAL)
                 {
                     Hit.intvars.Add(27);
                 }
@@ -1324,14 +1324,14 @@ public class CombatEventSystem
                 AddEvent(ShieldUpSound);
             }
         }
-        else if (damagetype == DAMAGETYPES.MAGIC)
+        else if (damagetype == EffectsClass.DAMAGE_MAGICAL)
         {
-            if (unit.Ptr_ShapeShift.Effects.HasEffect(EFFECTS.MAGICARMOR))
+            if (unit.Ptr_ShapeShift.Effects.HasEffect(EffectsClass.TYPE_SHIELD))
             {
                 CombatEventClass Hit = new CombatEventClass();
                 Hit.type = EVENTS.HEX_EFFECT_STATIC;
                 Hit.time = 0.5f;
-                if (damagetype == DAMAGETYPES.PHYSICAL)
+                if (damagetype == EffectsClass.DAMAGE_PHYSICAL)
                 {
                     Hit.intvars.Add(27);
                 }

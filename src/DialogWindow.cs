@@ -336,7 +336,7 @@ public partial class DialogWindow : MonoBehaviour
             {
                 Ptr_MapEngineObj.GetComponent<MapEngine>().SaveData.Gold.Give(//give gold, add partyluck
                         treasure.number,
-                        Ptr_MapEngineObj.GetComponent<MapEngine>().SaveData.PlayerParty.GetCombinedPartySkill(SkillClass.LUCK, true)
+                        Ptr_MapEngineObj.GetComponent<MapEngine>().SaveData.PlayerParty.GetCombinedPartySkill(SkillLUTClass.LUCK, true)
                     );
             }
             else
@@ -470,15 +470,15 @@ public partial class DialogWindow : MonoBehaviour
         if (mapevent > 0)
         {
             MapEventClass NewEvent = new MapEventClass();
-            NewEvent.type = MapEventClass.EventType.DIALOGEVENT;
+            NewEvent.type = MapEventDefs.TYPE_LOADMAPEVENT;
             NewEvent.vars.Add(mapevent);
             Ptr_MapEngineObj.GetComponent<MapEngine>().MapEventSystemObj.GetComponent<MapEventSystem>().AddEvent(NewEvent);
         }
     }
 
     /// <summary>
-    /// Queues, in order: an optional sound, showing the background, effect time 1, and then an
-    /// event of the given type carrying ID and tile (x, y).
+    /// Queues, in order: an optional sound, showing the background, the box-open animation (1),
+    /// and then an event of the given type carrying ID and tile (x, y).
     /// </summary>
     public void OpenAnimation(int type, int ID, int x, int y, int playsound)
     {
@@ -486,19 +486,19 @@ public partial class DialogWindow : MonoBehaviour
         if (playsound > 0)
         {
             MapEventClass NewEvent1 = new MapEventClass();
-            NewEvent1.type = MapEventClass.EventType.PLAYSOUND;
+            NewEvent1.type = MapEventDefs.TYPE_PLAYSOUND;
             NewEvent1.vars.Add(playsound);
             Ptr_MapEngineObj.GetComponent<MapEngine>().MapEventSystemObj.GetComponent<MapEventSystem>().AddEvent(NewEvent1);
         }
 
         MapEventClass NewEvent = new MapEventClass();
-        NewEvent.type = MapEventClass.EventType.SETWINDOWOBJECT;
+        NewEvent.type = MapEventDefs.TYPE_SETOBJECTACTIVE;
         NewEvent.objects.Add(Ptr_Background);
         NewEvent.truefalse = true;
         Ptr_MapEngineObj.GetComponent<MapEngine>().MapEventSystemObj.GetComponent<MapEventSystem>().AddEvent(NewEvent);
 
         NewEvent = new MapEventClass();
-        NewEvent.type = MapEventClass.EventType.EFFECTTIME;
+        NewEvent.type = MapEventDefs.TYPE_MAKEPARTYLEAVEMAP;
         NewEvent.vars.Add(1);
         Ptr_MapEngineObj.GetComponent<MapEngine>().MapEventSystemObj.GetComponent<MapEventSystem>().AddEvent(NewEvent);
 
@@ -510,8 +510,8 @@ public partial class DialogWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// Queue order is the close sequence: exit sound, tile effect off, effect time 2, hide
-    /// background, then a 0.2s wait before later events run.
+    /// Queue order is the close sequence: exit sound, back to the map window (1), the box-exit
+    /// animation (2), hide background, then a 0.2s wait before later events run.
     /// </summary>
     public void CloseAnimation()
     {
@@ -520,22 +520,22 @@ public partial class DialogWindow : MonoBehaviour
 
         //play sound
         MapEventClass NewEvent = new MapEventClass();
-        NewEvent.type = MapEventClass.EventType.PLAYSOUND;
+        NewEvent.type = MapEventDefs.TYPE_PLAYSOUND;
         NewEvent.vars.Add(ExitSound); //exit sound
         Ptr_MapEngineObj.GetComponent<MapEngine>().MapEventSystemObj.GetComponent<MapEventSystem>().AddEvent(NewEvent);
 
         NewEvent = new MapEventClass();
-        NewEvent.type = MapEventClass.EventType.TILEOFFEFFECT;
+        NewEvent.type = MapEventDefs.TYPE_LOADWINDOW;
         NewEvent.vars.Add(1);
         Ptr_MapEngineObj.GetComponent<MapEngine>().MapEventSystemObj.GetComponent<MapEventSystem>().AddEvent(NewEvent);
 
         NewEvent = new MapEventClass();
-        NewEvent.type = MapEventClass.EventType.EFFECTTIME;
+        NewEvent.type = MapEventDefs.TYPE_MAKEPARTYLEAVEMAP;
         NewEvent.vars.Add(2);
         Ptr_MapEngineObj.GetComponent<MapEngine>().MapEventSystemObj.GetComponent<MapEventSystem>().AddEvent(NewEvent);
 
         NewEvent = new MapEventClass();
-        NewEvent.type = MapEventClass.EventType.SETWINDOWOBJECT;
+        NewEvent.type = MapEventDefs.TYPE_SETOBJECTACTIVE;
         NewEvent.objects.Add(Ptr_Background);
         NewEvent.truefalse = false;
         Ptr_MapEngineObj.GetComponent<MapEngine>().MapEventSystemObj.GetComponent<MapEventSystem>().AddEvent(NewEvent);

@@ -229,7 +229,7 @@ public class PartyClass {
 
 						if (members.Count > 0) {
 							for (int i=0; i<members.Count; i++) {
-								if (members[i].Effects.HasEffect(GlobalHelp.EFFECT_POISON)) {
+								if (members[i].Effects.HasEffect(EffectsClass.TYPE_POISON)) {
 									string pop_text = string.Empty;
 									pop_text += UsefulFunctions.ToMiniStat(members[i].TakePoisonDamage(true), false);
 									// Each step ages poison and other effects by 100.

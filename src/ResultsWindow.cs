@@ -113,7 +113,7 @@ public class ResultsWindow : MonoBehaviour
 		// The gold banked now is the tally divided by 60, rounded down. For example, 600 gold
 		// gives 10, and any tally under 60 gives 0.
 		int goldperunit = totalgold / 60;
-		Ptr_MapEngine.GetComponent<MapEngine>().SaveData.Gold.Give(goldperunit, Ptr_MapEngine.GetComponent<MapEngine>().SaveData.PlayerParty.GetCombinedPartySkill(Skill.WEALTH, true));
+		Ptr_MapEngine.GetComponent<MapEngine>().SaveData.Gold.Give(goldperunit, Ptr_MapEngine.GetComponent<MapEngine>().SaveData.PlayerParty.GetCombinedPartySkill(SkillLUTClass.WEALTH, true));
 		Ptr_MapEngine.GetComponent<MapEngine>().Music.Play(18, false);
 		HideAll();
 		Ptr_WhatHappened.SetActive(true);
@@ -263,21 +263,21 @@ public class ResultsWindow : MonoBehaviour
 				Ptr_Text.GetComponent<Text>().text = "队伍获得了"+ UsefulFunctions.ToMiniStat(points) +"永久速度！";
 				foreach (UnitClass unit in Ptr_MapEngine.GetComponent<MapEngine>().SaveData.PlayerParty.members)
 				{
-					unit.Skills[Skill.SPEED].AddToFloor(points);
+					unit.Skills[SkillLUTClass.SPEED].AddToFloor((short)points);
 				}
 				break;
 			case GAIN_HEALTH:
 				Ptr_Text.GetComponent<Text>().text = "队伍获得了" + UsefulFunctions.ToMiniStat(points) + "永久生命值！";
 				foreach (UnitClass unit in Ptr_MapEngine.GetComponent<MapEngine>().SaveData.PlayerParty.members)
 				{
-					unit.Skills[Skill.HEALTH].AddToFloor(points);
+					unit.Skills[SkillLUTClass.HEALTH].AddToFloor((short)points);
 				}
 				break;
 			case GAIN_MAGIC:
 				Ptr_Text.GetComponent<Text>().text = "队伍获得了" + UsefulFunctions.ToMiniStat(points) + "永久魔法值！";
 				foreach (UnitClass unit in Ptr_MapEngine.GetComponent<MapEngine>().SaveData.PlayerParty.members)
 				{
-					unit.Skills[Skill.MAGIC].AddToFloor(points);
+					unit.Skills[SkillLUTClass.MAGIC].AddToFloor((short)points);
 				}
 				break;
 			case GAIN_REST:
@@ -288,8 +288,8 @@ public class ResultsWindow : MonoBehaviour
                     {
 						// Only conscious members are healed and cleansed. Every member still gets
 						// the training-resistance reduction below.
-						unit.Skills[Skill.HEALTH].RestorePercentToCurrent(35);
-                        unit.Skills[Skill.MAGIC].RestorePercentToCurrent(35);
+						unit.Skills[SkillLUTClass.HEALTH].RestorePercentToCurrent(35);
+                        unit.Skills[SkillLUTClass.MAGIC].RestorePercentToCurrent(35);
 						unit.Effects.ClearNegativeEffects();
                     }
 					unit.LowerSkillTrainResistances();
@@ -302,7 +302,7 @@ public class ResultsWindow : MonoBehaviour
 				Ptr_Text.GetComponent<Text>().text = "发现了" + amount +"黄金！";
 				Ptr_Gold.SetActive(true);
 				Ptr_Gold.GetComponent<Text>().text = amount.ToString();
-				Ptr_MapEngine.GetComponent<MapEngine>().SaveData.Gold.Give(amount, Ptr_MapEngine.GetComponent<MapEngine>().SaveData.PlayerParty.GetCombinedPartySkill(Skill.WEALTH, true));
+				Ptr_MapEngine.GetComponent<MapEngine>().SaveData.Gold.Give(amount, Ptr_MapEngine.GetComponent<MapEngine>().SaveData.PlayerParty.GetCombinedPartySkill(SkillLUTClass.WEALTH, true));
 				break;
 			case GAIN_ITEM:
 				ItemSlotClass tombItem = Ptr_CombatEngine.GetComponent<CombatEngine>().GetRandomItemFromBattle();
@@ -373,7 +373,7 @@ public class ResultsWindow : MonoBehaviour
 				foreach (UnitClass unit in Ptr_MapEngine.GetComponent<MapEngine>().SaveData.PlayerParty.members)
 				{
 					// Morale scales with level. A level 4 unit gets 100.
-					unit.Effects.AddEffect(EffectClass.TYPE_MORALE, 25 * unit.level, 500);
+					unit.Effects.AddEffect(EffectsClass.TYPE_MORALE, 25 * unit.level, 500);
 				}
 				break;
 			case GAIN_EXP:

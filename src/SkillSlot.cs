@@ -67,8 +67,8 @@ public class SkillSlot : MonoBehaviour
             Ptr_StatBG.SetActive(true);
 
             Ptr_Name.GetComponent<Text>().text = Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[(int)Ptr_Skill.type].name;
-            Ptr_Now.GetComponent<Text>().text = Ptr_Skill.GetCurrent().ToMiniStat(false).ToString();
-            Ptr_Max.GetComponent<Text>().text = Ptr_Skill.GetMax().ToMiniStat(false).ToString();
+            Ptr_Now.GetComponent<Text>().text = UsefulFunctions.ToMiniStat(Ptr_Skill.GetCurrent(), false).ToString();
+            Ptr_Max.GetComponent<Text>().text = UsefulFunctions.ToMiniStat(Ptr_Skill.GetMax(), false).ToString();
 
             if(islevelup == true)
             {
@@ -84,7 +84,7 @@ public class SkillSlot : MonoBehaviour
         GetComponent<Image>().color = NewColor;
 
         int stat = Ptr_Skill.GetLevelHigh();
-        Ptr_Up.GetComponent<Text>().text = stat.ToMiniStat(true).ToString();
+        Ptr_Up.GetComponent<Text>().text = UsefulFunctions.ToMiniStat(stat, true).ToString();
     }
 
     /// <summary>
@@ -100,8 +100,8 @@ public class SkillSlot : MonoBehaviour
             stat = Ptr_Skill.GetLevelHigh();
             max = Ptr_Skill.GetLevelHigh();
         }
-        Ptr_Now.GetComponent<Text>().text = stat.ToMiniStat(false).ToString();
-        Ptr_Max.GetComponent<Text>().text = max.ToMiniStat(false).ToString();
+        Ptr_Now.GetComponent<Text>().text = UsefulFunctions.ToMiniStat(stat, false).ToString();
+        Ptr_Max.GetComponent<Text>().text = UsefulFunctions.ToMiniStat(max, false).ToString();
     }
 
     public void ShowLevelUP()
@@ -119,7 +119,7 @@ public class SkillSlot : MonoBehaviour
                 // The fixed level-up gain of 50 shown on the increase label; AddLevelUpStat uses
                 // the same number.
                 int stat = 50;
-                Ptr_Up.GetComponent<Text>().text = stat.ToMiniStat(true).ToString();
+                Ptr_Up.GetComponent<Text>().text = UsefulFunctions.ToMiniStat(stat, true).ToString();
             }
         }
     }

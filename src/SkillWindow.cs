@@ -26,8 +26,8 @@ public class SkillWindow : MonoBehaviour
         Ptr_UnlearnBtn.SetActive(candelete);
         active = true;
         Ptr_Name.GetComponent<Text>().text = Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[(int)Ptr_Skill.type].name;
-        Ptr_Now.GetComponent<Text>().text = Ptr_Skill.GetCurrent().ToMiniStat(true).ToString();
-        Ptr_Max.GetComponent<Text>().text = Ptr_Skill.GetMax().ToMiniStat(true).ToString();
+        Ptr_Now.GetComponent<Text>().text = UsefulFunctions.ToMiniStat(Ptr_Skill.GetCurrent(), true).ToString();
+        Ptr_Max.GetComponent<Text>().text = UsefulFunctions.ToMiniStat(Ptr_Skill.GetMax(), true).ToString();
         Ptr_Desc.GetComponent<Text>().text = Ptr_MapEngineObj.GetComponent<MapEngine>().SkillLUT.Table[(int)Ptr_Skill.type].desc;
     }
 

@@ -364,7 +364,7 @@ public class TavernWindow : MonoBehaviour
         Ptr_MapEngineObj.GetComponent<MapEngine>().googleAnalytics.LogEvent("Map " + Ptr_MapEngineObj.GetComponent<MapEngine>().SaveData.currentmap, "已雇佣" + Ptr_MapEngineObj.GetComponent<MapEngine>().SaveData.Shops.Mercenaries[u].name);
         
         Ptr_MapEngineObj.GetComponent<MapEngine>().SaveData.PlayerParty.AddMember(Ptr_MapEngineObj.GetComponent<MapEngine>().SaveData.Shops.Mercenaries[u]);
-        Ptr_MapEngineObj.GetComponent<MapEngine>().SaveData.Gold.Give(-Ptr_MapEngineObj.GetComponent<MapEngine>().SaveData.Shops.Mercenaries[u].GetCostToHire());
+        Ptr_MapEngineObj.GetComponent<MapEngine>().SaveData.Gold.Give(-Ptr_MapEngineObj.GetComponent<MapEngine>().SaveData.Shops.Mercenaries[u].GetCostToHire(), 0);
         Ptr_MapEngineObj.GetComponent<MapEngine>().SaveData.Shops.Mercenaries.RemoveAt(u);
         
         Ptr_MapEngineObj.GetComponent<MapEngine>().Sound.Play(29);

@@ -85,11 +85,11 @@ public class UnitAttackClass {
 		//yell
 		case 51:
 			CombatEventClass shout = new CombatEventClass ();
-			shout.type = CombatEventClass.types.PLAYANIM;
+			shout.type = EVENTS.PLAY_SOUND;
 			shout.intvars.Add (Actions.YELLING);
 			Ptr_CombatEngine.CombatEventHandler.AddEvent (shout);
 			CombatEventClass burst = new CombatEventClass ();
-			burst.type = CombatEventClass.types.INSTANTIATE_ANIM;
+			burst.type = EVENTS.HEX_EFFECT_STATIC;
 			burst.time = .25f;
 			burst.intvars.Add(PrefabLUTOffset.STATIC+PrefabLUTStatic.DUST_AOE);
 			burst.positions.Add(new Vector2(0,0));
@@ -113,13 +113,13 @@ public class UnitAttackClass {
 					break;
 			}
 			CombatEventClass throwanim = new CombatEventClass ();
-			throwanim.type = CombatEventClass.types.PLAYANIM;
+			throwanim.type = EVENTS.PLAY_SOUND;
 			throwanim.intvars.Add (Actions.THROWING);
 			Ptr_CombatEngine.CombatEventHandler.AddEvent (throwanim);
 			Vector2 originpos = Ptr_CombatEngine.Grid.GetPosForHex (attacker.hex);
 			Vector2 destpos = Ptr_CombatEngine.Grid.GetPosForHex (fromhex);
 			CombatEventClass projectileanim = new CombatEventClass();
-			projectileanim.type = CombatEventClass.types.PROJECTILE_ANIM;
+			projectileanim.type = EVENTS.HEX_EFFECT_MOVING;
 			projectileanim.truefalse = true;
 			projectileanim.time = 0.3f;
 			projectileanim.intvars.Add(sprite);		
@@ -206,11 +206,11 @@ public class UnitAttackClass {
 			// add up to 0 damage play neither.
 			if(crit){
 				CombatEventClass shout = new CombatEventClass ();
-				shout.type = CombatEventClass.types.PLAYANIM;
+				shout.type = EVENTS.PLAY_SOUND;
 				shout.intvars.Add (14);
 				Ptr_CombatEngine.CombatEventHandler.AddEvent (shout);
 				CombatEventClass flash = new CombatEventClass ();
-				flash.type = CombatEventClass.types.FLASH;
+				flash.type = EVENTS.TINT_WHOLE_SCREEN_ENTER;
 				flash.time = .01f;
 				flash.colors.Add (new ByteColor(255,0,0,150));
 				Ptr_CombatEngine.CombatEventHandler.AddEvent(flash);
@@ -221,13 +221,13 @@ public class UnitAttackClass {
 				cwait.Wait (0.03f);
 				Ptr_CombatEngine.CombatEventHandler.AddEvent (cwait);
 				flash = new CombatEventClass ();	
-				flash.type = CombatEventClass.types.UNFLASH;
+				flash.type = EVENTS.TINT_WHOLE_SCREEN_EXIT;
 				flash.time = .01f;
 				Ptr_CombatEngine.CombatEventHandler.AddEvent(flash);
 				
 			} else if(totaldamage>0){
 				CombatEventClass iltakehit = new CombatEventClass ();
-				iltakehit.type = CombatEventClass.types.PLAYANIM;
+				iltakehit.type = EVENTS.PLAY_SOUND;
 				iltakehit.intvars.Add (Actions.IL_TAKEHIT);
 				Ptr_CombatEngine.CombatEventHandler.AddEvent (iltakehit);
 
@@ -235,14 +235,14 @@ public class UnitAttackClass {
 
 			if (blessing) {
 				CombatEventClass healanim = new CombatEventClass ();
-				healanim.type = CombatEventClass.types.PLAYANIM;
+				healanim.type = EVENTS.PLAY_SOUND;
 				healanim.intvars.Add (Actions.HEALED);
 				Ptr_CombatEngine.CombatEventHandler.AddEvent (healanim);
 			}
 		}
 		if (blessing) {
 			CombatEventClass blessburst = new CombatEventClass ();
-			blessburst.type = CombatEventClass.types.INSTANTIATE_ANIM;
+			blessburst.type = EVENTS.HEX_EFFECT_STATIC;
 				blessburst.time = .5f;
 				blessburst.intvars.Add(PrefabLUTOffset.STATIC+PrefabLUTStatic.TEXTFLIT);
 				blessburst.positions.Add(new Vector2(0,0));

@@ -891,7 +891,7 @@ public class UnitWindow : MonoBehaviour
 				SkillClass skillinst = Ptr_Unit.Skills[skilllist[newtestindex]];
 				// A skill the unit has is clickable, while a learnable one is shown as new and not
 				// clickable here.
-				if (skillinst.Has() == true)
+				if (skillinst.Has(false) == true)
 				{
 					Skills_Btn[i].GetComponent<SkillSlot>().Load(skillinst, saveok, false, canclick);
 				}

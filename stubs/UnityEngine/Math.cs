@@ -59,6 +59,19 @@ namespace UnityEngine
 	{
 		public float x, y, z, w;
 		public static Quaternion identity { get { return new Quaternion { w = 1 }; } }
+		// Rotation by Euler angles in degrees, applied z, then x, then y (Unity's order).
+		public static Quaternion Euler(float x, float y, float z)
+		{
+			double hx = x * Math.PI / 360.0, hy = y * Math.PI / 360.0, hz = z * Math.PI / 360.0;
+			double cx = Math.Cos(hx), sx = Math.Sin(hx), cy = Math.Cos(hy), sy = Math.Sin(hy), cz = Math.Cos(hz), sz = Math.Sin(hz);
+			return new Quaternion
+			{
+				x = (float)(sx * cy * cz + cx * sy * sz),
+				y = (float)(cx * sy * cz - sx * cy * sz),
+				z = (float)(cx * cy * sz - sx * sy * cz),
+				w = (float)(cx * cy * cz + sx * sy * sz)
+			};
+		}
 	}
 
 	public struct Rect
@@ -111,6 +124,8 @@ namespace UnityEngine
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
+		public static int Clamp(int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
+		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Clamp01(float v) { return v < 0 ? 0 : (v > 1 ? 1 : v); }
 	}
 

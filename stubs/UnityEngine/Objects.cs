@@ -39,6 +39,7 @@ namespace UnityEngine
 		{
 			var go = new GameObject(src.name, false);
 			go.active = src.active;
+			go.blank = src.blank;
 			map[src] = go;
 			foreach (Component c in src.components)
 			{
@@ -123,6 +124,9 @@ namespace UnityEngine
 		internal List<Component> components = new List<Component>();
 		internal Transform transformRef;
 		internal bool active = true;
+		/// <summary>An object the host built without a scene file: it gets the components and children that the
+		/// code asks it for (see StandIn.NewBlank).</summary>
+		internal bool blank;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
@@ -143,9 +147,11 @@ namespace UnityEngine
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value) { active = value; }
 
-		public T AddComponent<T>() where T : Component, new()
+		public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
+
+		public Component AddComponent(Type componentType)
 		{
-			T c = new T();
+			var c = (Component)Activator.CreateInstance(componentType);
 			c.owner = this;
 			if (c is RectTransform rt)
 			{
@@ -166,7 +172,14 @@ namespace UnityEngine
 		{
 			foreach (Component c in components)
 				if (c is T t) return t;
-			return default(T);
+			return typeof(Component).IsAssignableFrom(typeof(T)) ? (T)(object)GetComponent(typeof(T)) : default(T);
+		}
+
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in components)
+				if (type.IsInstanceOfType(c)) return c;
+			return blank && !type.IsAbstract ? StandIn.Supply(this, type) : null;
 		}
 
 		internal void MarkDestroyed()
@@ -210,8 +223,10 @@ namespace UnityEngine
 			Transform t = this;
 			foreach (string part in n.Split('/'))
 			{
-				t = t.children.Find(c => c.gameObject.name == part);
-				if (t == null) return null;
+				Transform next = t.children.Find(c => c.gameObject.name == part);
+				if (next == null && t.gameObject.blank) next = StandIn.NewBlank(part, t).transform;
+				if (next == null) return null;
+				t = next;
 			}
 			return t;
 		}

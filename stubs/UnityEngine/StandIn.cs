@@ -30,6 +30,24 @@ namespace UnityEngine
 			assets[path] = asset;
 		}
 
+		/// <summary>Called on each component that a blank object gets on demand, so that the host can fill its fields.</summary>
+		public static Action<Component> Wire;
+
+		/// <summary>A blank object: it gets the components and named children that the code asks it for.</summary>
+		public static GameObject NewBlank(string name, Transform parent)
+		{
+			var go = new GameObject(name) { blank = true };
+			if (parent != null) go.transform.SetParent(parent);
+			return go;
+		}
+
+		internal static Component Supply(GameObject go, Type t)
+		{
+			Component c = go.AddComponent(t);
+			Wire?.Invoke(c);
+			return c;
+		}
+
 		/// <summary>Calls a message method (Start, Update, OnMouseDown ...) of the component when its class has one.</summary>
 		public static void Send(Component c, string message)
 		{
@@ -71,9 +89,9 @@ namespace UnityEngine
 		/// <summary>A click on an object: its button's onClick, else its OnMouseDown and OnMouseUp.</summary>
 		public static void Click(GameObject go)
 		{
-			Button b = go.GetComponent<Button>();
-			if (b != null) { b.onClick.Invoke(); return; }
-			foreach (Component c in go.components.ToArray()) { Send(c, "OnMouseDown"); Send(c, "OnMouseUp"); }
+			foreach (Component c in go.components.ToArray())
+				if (c is Button b) b.onClick.Invoke();
+				else { Send(c, "OnMouseDown"); Send(c, "OnMouseUp"); }
 		}
 
 		/// <summary>The first active object of the scene with that name (depth first).</summary>
@@ -107,6 +125,21 @@ namespace UnityEngine
 				if (t != null && t.enabled && !string.IsNullOrEmpty(t.text)) list.Add(t.text);
 				TextMesh m = go.GetComponent<TextMesh>();
 				if (m != null && !string.IsNullOrEmpty(m.text)) list.Add(m.text);
+			}
+			return list;
+		}
+
+		/// <summary>The active objects whose button does something when clicked, as paths from their root.</summary>
+		public static List<string> Buttons()
+		{
+			var list = new List<string>();
+			foreach (GameObject go in All())
+			{
+				Button b = go.components.Find(c => c is Button) as Button;
+				if (b == null || b.onClick.Count == 0 || !go.activeInHierarchy) continue;
+				string path = go.name;
+				for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.gameObject.name + "/" + path;
+				list.Add(path);
 			}
 			return list;
 		}

@@ -11,6 +11,7 @@ namespace UnityEngine.Events
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) { listeners.Add(call); }
 		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+		internal int Count { get { return listeners.Count; } }
 		internal void CopyListenersTo(UnityEvent e) { e.listeners.AddRange(listeners); }
 	}
 }
@@ -52,6 +53,7 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text { get; set; } = "";
+		public int fontSize { get; set; } = 14;
 	}
 
 	public class Selectable : MonoBehaviour
