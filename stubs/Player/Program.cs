@@ -12,35 +12,48 @@ public static class Program
 {
 	public static int Main()
 	{
-		Scene.Build();
-		StandIn.RunFrame();
-		Show();
+		Start();
+		Console.WriteLine(Screen());
 		string line;
 		while (!Application.quitRequested && (line = Console.ReadLine()) != null)
 		{
-			string[] w = line.Trim().Split(' ', 2);
-			if (w[0] == "") continue;
-			if (w[0] == "show") { Show(); continue; }
-			if (w[0] == "wait")
-				for (float t = 0; t < float.Parse(w[1], CultureInfo.InvariantCulture); t += StandIn.FrameTime) StandIn.RunFrame();
-			else if (w[0] == "click")
-			{
-				GameObject go = Scene.Find(w[1]);
-				if (go == null) { Console.WriteLine("no object " + w[1]); continue; }
-				StandIn.Click(go);
-				StandIn.RunFrame();
-			}
-			else if (Enum.TryParse(w[0], out KeyCode key)) StandIn.RunFrame(key);
-			else { Console.WriteLine("unknown input: " + line); continue; }
-			Show();
+			string answer = Do(line);
+			if (answer != null) Console.WriteLine(answer);
 		}
 		return 0;
 	}
 
-	static void Show()
+	/// <summary>Builds the scene and runs the first frame, in which MapEngine starts the game.</summary>
+	public static void Start()
 	{
-		Console.WriteLine("---");
-		foreach (string t in StandIn.VisibleTexts()) Console.WriteLine(t);
-		foreach (string b in StandIn.Buttons()) Console.WriteLine("[" + b + "]");
+		Scene.Build();
+		StandIn.RunFrame();
+	}
+
+	/// <summary>Carries out one typed input; gives the screen afterwards, or what was wrong with the input.</summary>
+	public static string Do(string line)
+	{
+		string[] w = line.Trim().Split(' ', 2);
+		if (w[0] == "") return null;
+		if (w[0] == "wait")
+			for (float t = 0; t < float.Parse(w[1], CultureInfo.InvariantCulture); t += StandIn.FrameTime) StandIn.RunFrame();
+		else if (w[0] == "click")
+		{
+			GameObject go = Scene.Find(w[1]);
+			if (go == null) return "no object " + w[1];
+			StandIn.Click(go);
+			StandIn.RunFrame();
+		}
+		else if (Enum.TryParse(w[0], out KeyCode key)) StandIn.RunFrame(key);
+		else if (w[0] != "show") return "unknown input: " + line;
+		return Screen();
+	}
+
+	public static string Screen()
+	{
+		string s = "---";
+		foreach (string t in StandIn.VisibleTexts()) s += "\n" + t;
+		foreach (string b in StandIn.Buttons()) s += "\n[" + b + "]";
+		return s;
 	}
 }

@@ -29,8 +29,21 @@ public static class Scene
 		{ "Ptr_SpellAreaPopup", typeof(AreaPopupClass) }, { "Ptr_SpellInfoPopup", typeof(InfoPopupClass) }, { "Ptr_SpellNamePopup", typeof(NamePopupClass) },
 		{ "CameraObj", typeof(CameraFunc) }, { "Ptr_Camera", typeof(CameraFunc) }, { "CombatObj", typeof(CombatEngine) }, { "Window_Combat", typeof(CombatEngine) },
 		{ "Window_End", typeof(EndingWindow) }, { "Window_Saves", typeof(SaveWindowClass) }, { "Ptr_Appirater", typeof(Appirater.Test.MyAppiraterClass) },
-		{ "ControlPadObj", typeof(ControlPadClass) },
+		{ "ControlPadObj", typeof(ControlPadClass) }, { "Window_TownListWindow", typeof(TownWindow) },
 	};
+
+	/// <summary>Fields named like a scene component that hold something else (a text).</summary>
+	static readonly string[] NotSceneObjects = { "Ptr_Dialog", "Ptr_Difficulty" };
+
+	/// <summary>How many blank objects the scene's object lists hold (tables of sprites and effects the code indexes).</summary>
+	static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>
+	{
+		{ "UnitObjLUT", 256 }, { "IconGFX", 33 }, { "SpecialEffects", 64 }, { "Ptr_Skills", 6 }, { "Ptr_Options", 2 },
+		{ "Ptr_Names", 5 }, { "Ptr_Times", 5 }, { "TileGFX", 6 }, { "ObjectGFX", 14 },
+	};
+
+	/// <summary>Tiles in the shared tileset of the maps.</summary>
+	const int TILES = 128;
 
 	/// <summary>Buttons whose handler has another name than the button.</summary>
 	static readonly Dictionary<string, string> ButtonAliases = new Dictionary<string, string>
@@ -56,6 +69,9 @@ public static class Scene
 			scene[t] = go;
 		}
 		scene[typeof(CameraFunc)].AddComponent<Camera>();
+		GameObject tiles = StandIn.NewBlank("TileObjs", null);
+		for (int i = 0; i < TILES; i++) StandIn.NewBlank("Tile" + i, tiles.transform).AddComponent<SpriteRenderer>().sprite = new Sprite { name = "Tile" + i };
+		StandIn.Register("Tiles/TileObjs", tiles);
 		foreach (var kv in scene.ToList()) Wire(kv.Value.GetComponent(kv.Key));
 	}
 
@@ -84,6 +100,7 @@ public static class Scene
 	static GameObject SceneObjectFor(Type owner, string field)
 	{
 		if (FieldAliases.TryGetValue(field, out Type t)) return scene[t];
+		if (NotSceneObjects.Contains(field)) return null;
 		string n = Norm(field);
 		foreach (var kv in scene)
 			if (kv.Key != owner && Norm(kv.Key.Name) == n) return kv.Value;
@@ -107,6 +124,10 @@ public static class Scene
 			}
 			else if (scene.TryGetValue(f.FieldType, out GameObject so))
 				f.SetValue(c, so.GetComponent(f.FieldType));
+			else if (f.FieldType == typeof(GameObject[]) && ListLengths.TryGetValue(f.Name, out int n))
+				f.SetValue(c, Enumerable.Range(0, n).Select(i => StandIn.NewBlank(f.Name + i, c.transform)).ToArray());
+			else if (f.FieldType == typeof(Sprite[]) && ListLengths.TryGetValue(f.Name, out n))
+				f.SetValue(c, Enumerable.Range(0, n).Select(i => new Sprite { name = f.Name + i }).ToArray());
 			else if (f.FieldType == typeof(Sprite))
 				f.SetValue(c, new Sprite { name = f.Name });
 			else if (f.FieldType == typeof(Material))

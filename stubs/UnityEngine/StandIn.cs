@@ -86,12 +86,12 @@ namespace UnityEngine
 			Input.down.Clear();
 		}
 
-		/// <summary>A click on an object: its button's onClick, else its OnMouseDown and OnMouseUp.</summary>
+		/// <summary>A click on an object: its button's onClick, else its OnMouseDown, OnMouseUp and OnMouseUpAsButton.</summary>
 		public static void Click(GameObject go)
 		{
 			foreach (Component c in go.components.ToArray())
 				if (c is Button b) b.onClick.Invoke();
-				else { Send(c, "OnMouseDown"); Send(c, "OnMouseUp"); }
+				else { Send(c, "OnMouseDown"); Send(c, "OnMouseUp"); Send(c, "OnMouseUpAsButton"); }
 		}
 
 		/// <summary>The first active object of the scene with that name (depth first).</summary>
