@@ -240,14 +240,16 @@ public class MapEngine : MonoBehaviour
 			{
 				scriptedmove = events;
 				SaveData.PlayerParty.Update(1, dt, SaveData.PlayerParty.GetMapPos(), Map, this);
-				if (SaveData.timepasses || events)
+
+				// Other parties pick goals of their own only while time passes and no sequence
+				// runs; walks already queued (a sequence's paths) always go on. A copy, since a
+				// step can add or remove parties.
+				List<PartyClass> parties = new List<PartyClass>(Map.UnitGroups);
+				foreach (PartyClass party in parties)
 				{
-					// A copy, since a step can add or remove parties.
-					List<PartyClass> parties = new List<PartyClass>(Map.UnitGroups);
-					foreach (PartyClass party in parties)
-					{
-						if (Map.UnitGroups.Contains(party)) party.Update(0, dt, SaveData.PlayerParty.GetMapPos(), Map, this);
-					}
+					if (!Map.UnitGroups.Contains(party)) continue;
+					if ((SaveData.timepasses && !events) || party.ActionList.Count > 0)
+						party.Update(0, dt, SaveData.PlayerParty.GetMapPos(), Map, this);
 				}
 				scriptedmove = false;
 			}
@@ -394,7 +396,9 @@ public class MapEngine : MonoBehaviour
 			SetWindowEnabled(Window_Settings, true, true);
 			break;
 		case WINDOW_SAVES:
+			// The slots show what is on disk each time the window opens.
 			SetWindowEnabled(Window_Saves, true, true);
+			Window_Saves.GetComponent<SaveWindowClass>().LoadSaveNames();
 			break;
 		case WINDOW_MAINMENU:
 			SetWindowEnabled(Window_MainMenu, true, true);
@@ -533,9 +537,11 @@ public class MapEngine : MonoBehaviour
 
 		if (mode == 1)
 		{
-			// As the end of the intro (sequence 417) does.
-			DeletePartyFromMap(FindPartyByUniqueID(200, -1), -1);
-			DeletePartyFromMap(FindPartyByUniqueID(300, -1), -1);
+			// The castle as the intro leaves it (sequences 410 and 417): the king at T(13,30),
+			// the guards and the intro's parties gone.
+			SetPartyPos(FindPartyByUniqueID(100, -1), new Coords(13, 30, 0), false);
+			int[] introparties = { 200, 201, 202, 203, 204, 300 };
+			foreach (int id in introparties) DeletePartyFromMap(FindPartyByUniqueID(id, -1), -1);
 			EnterFirstMap();
 		}
 		else if (mode == 2)
@@ -1182,14 +1188,13 @@ public class MapEngine : MonoBehaviour
 		ev.colors.Add(new ByteColor(0, 0, 0, 255));
 		ev.floats.Add(2f);
 		GetES().AddEvent(ev);
-
-		CheckForTileEvents(SaveData.PlayerParty.location.GetTileNowX(), SaveData.PlayerParty.location.GetTileNowY());
 	}
 
 	/// <summary>
 	/// Makes map the current map: reads it the first time, puts the player at the Tiled tile
 	/// (x, y) unless it is (-1, -1) (a loaded save keeps its position), builds the party graphics
-	/// and shows the map screen. playmusic plays the map's track.
+	/// and shows the map screen. playmusic plays the map's track. The arrival tile's event runs
+	/// (map 1's arrival tile gets one from sequence 3).
 	/// </summary>
 	public void LoadMap(int map, bool playmusic, bool usemusicwindow, int x, int y)
 	{
@@ -1216,6 +1221,8 @@ public class MapEngine : MonoBehaviour
 		OpenWindow(WINDOW_MAP);
 		if (playmusic) PlayMusicForMap();
 		UpdateMapViews(0.0f);
+
+		if (x != -1 || y != -1) CheckForTileEvents(SaveData.PlayerParty.location.GetTileNowX(), SaveData.PlayerParty.location.GetTileNowY());
 	}
 
 	/// <summary>

@@ -26,6 +26,8 @@ public static class Program
 	/// <summary>Builds the scene and runs the first frame, in which MapEngine starts the game.</summary>
 	public static void Start()
 	{
+		// A desktop build keeps Settings.cfg and Saves/ in its working folder: the game runs in its data folder.
+		Environment.CurrentDirectory = Application.persistentDataPath;
 		Scene.Build();
 		StandIn.RunFrame();
 	}

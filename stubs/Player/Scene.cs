@@ -49,6 +49,19 @@ public static class Scene
 	static readonly Dictionary<string, string> ButtonAliases = new Dictionary<string, string>
 	{
 		{ "MainMenuWindow.Ptr_NewBtn", "NewGame" }, { "MainMenuWindow.Ptr_LoadBtn", "LoadSave" },
+		{ "ClassSelectWindow.Ptr_PrefBtn", "PrevButton" }, { "ClassSelectWindow.Ptr_Done", "OKButton" }, { "KeyboardWindow.OK_Btn", "Close" },
+		{ "SettingsWindow.Ptr_ExitBtn", "Close" }, { "SettingsWindow.Ptr_FPSBtn", "ShowFPSBtn" }, { "SettingsWindow.Ptr_AnimBtn", "UnitFlipAnim" },
+		{ "SettingsWindow.Ptr_SaveBtn", "SaveGame" }, { "SettingsWindow.Ptr_LoadBtn", "LoadGame" }, { "SettingsWindow.Ptr_QuitBtn", "QuitToMainMenu" },
+	};
+
+	/// <summary>Buttons of the scene that no field names, put under their window: name, handler, the handler's argument.</summary>
+	static readonly (Type window, string name, string handler, object arg)[] SceneButtons =
+	{
+		(typeof(KeyboardWindow), "ToggleCase", "ToggleCase", null), (typeof(KeyboardWindow), "Delete", "Delete", null),
+		(typeof(KeyboardWindow), "Cancel", "Cancel", null),
+		(typeof(SettingsWindow), "MusicDown", "MusicSliderButton", false), (typeof(SettingsWindow), "MusicUp", "MusicSliderButton", true),
+		(typeof(SettingsWindow), "SoundDown", "SoundSliderButton", false), (typeof(SettingsWindow), "SoundUp", "SoundSliderButton", true),
+		(typeof(SettingsWindow), "SpeedDown", "SpeedSliderButton", false), (typeof(SettingsWindow), "SpeedUp", "SpeedSliderButton", true),
 	};
 
 	static Dictionary<Type, GameObject> scene;
@@ -73,9 +86,18 @@ public static class Scene
 		for (int i = 0; i < TILES; i++) StandIn.NewBlank("Tile" + i, tiles.transform).AddComponent<SpriteRenderer>().sprite = new Sprite { name = "Tile" + i };
 		StandIn.Register("Tiles/TileObjs", tiles);
 		foreach (var kv in scene.ToList()) Wire(kv.Value.GetComponent(kv.Key));
+		foreach (var b in SceneButtons)
+		{
+			Component c = Get(b.window);
+			MethodInfo handler = b.window.GetMethod(b.handler);
+			object[] args = b.arg == null ? null : new[] { b.arg };
+			StandIn.NewBlank(b.name, c.transform).GetComponent<Button>().onClick.AddListener(() => handler.Invoke(c, args));
+		}
 	}
 
 	public static T Get<T>() where T : Component { return scene[typeof(T)].GetComponent<T>(); }
+
+	static Component Get(Type t) { return scene[t].GetComponent(t); }
 
 	/// <summary>An active object by path from a scene object ("MainMenuWindow/Ptr_NewBtn"), or by name.</summary>
 	public static GameObject Find(string path)
@@ -150,6 +172,8 @@ public static class Scene
 				.Where(m => m.GetParameters().Length == 0 && NormButton(m.Name) == NormButton(field)).Select(m => m.Name).FirstOrDefault();
 		if (name == null) return;
 		MethodInfo handler = type.GetMethod(name, Type.EmptyTypes);
-		go.GetComponent<Button>().onClick.AddListener(() => handler.Invoke(c, null));
+		// A slider's handler runs when its value changes (the Scrollbar's onValueChanged).
+		if (field.EndsWith("Slider")) go.GetComponent<Scrollbar>().onValueChanged.AddListener(v => handler.Invoke(c, null));
+		else go.GetComponent<Button>().onClick.AddListener(() => handler.Invoke(c, null));
 	}
 }

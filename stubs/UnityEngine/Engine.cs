@@ -80,7 +80,15 @@ namespace UnityEngine
 			}
 		}
 
-		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
+		/// <summary>UNITY_STREAMING_ASSETS_PATH points it elsewhere (tests read their own small maps).</summary>
+		public static string streamingAssetsPath
+		{
+			get
+			{
+				string p = Environment.GetEnvironmentVariable("UNITY_STREAMING_ASSETS_PATH");
+				return string.IsNullOrEmpty(p) ? Path.Combine(AppContext.BaseDirectory, "StreamingAssets") : p;
+			}
+		}
 	}
 
 	public static class QualitySettings

@@ -86,11 +86,12 @@ namespace UnityEngine
 			Input.down.Clear();
 		}
 
-		/// <summary>A click on an object: its button's onClick, else its OnMouseDown, OnMouseUp and OnMouseUpAsButton.</summary>
+		/// <summary>A click on an object: its button's onClick (a disabled or non-interactable button ignores it), else its
+		/// OnMouseDown, OnMouseUp and OnMouseUpAsButton.</summary>
 		public static void Click(GameObject go)
 		{
 			foreach (Component c in go.components.ToArray())
-				if (c is Button b) b.onClick.Invoke();
+				if (c is Button b) { if (b.enabled && b.interactable) b.onClick.Invoke(); }
 				else { Send(c, "OnMouseDown"); Send(c, "OnMouseUp"); Send(c, "OnMouseUpAsButton"); }
 		}
 
@@ -136,7 +137,7 @@ namespace UnityEngine
 			foreach (GameObject go in All())
 			{
 				Button b = go.components.Find(c => c is Button) as Button;
-				if (b == null || b.onClick.Count == 0 || !go.activeInHierarchy) continue;
+				if (b == null || b.onClick.Count == 0 || !b.enabled || !b.interactable || !go.activeInHierarchy) continue;
 				string path = go.name;
 				for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.gameObject.name + "/" + path;
 				list.Add(path);

@@ -14,6 +14,15 @@ namespace UnityEngine.Events
 		internal int Count { get { return listeners.Count; } }
 		internal void CopyListenersTo(UnityEvent e) { e.listeners.AddRange(listeners); }
 	}
+
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public class UnityEvent<T0>
+	{
+		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+		public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0); }
+	}
 }
 
 namespace UnityEngine.SceneManagement
@@ -69,7 +78,22 @@ namespace UnityEngine.UI
 
 	public class Scrollbar : Selectable
 	{
-		public float value { get; set; }
+		public class ScrollEvent : UnityEvent<float> { }
+		public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
+
+		/// <summary>Kept within 0..1; a change calls onValueChanged, as the scene's slider handlers expect.</summary>
+		public float value
+		{
+			get { return m_Value; }
+			set
+			{
+				float v = Mathf.Clamp01(value);
+				if (v == m_Value) return;
+				m_Value = v;
+				onValueChanged.Invoke(v);
+			}
+		}
+		float m_Value;
 	}
 
 	public class Slider : Selectable
