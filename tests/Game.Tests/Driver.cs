@@ -18,6 +18,23 @@ public static class Driver
 		Program.Start();
 	}
 
+	/// <summary>A new game with the first class, the default name and medium difficulty, its intro skipped and
+	/// the king's dialogs read: the party (hero and captain) stands at the gate of the first town, map 1.</summary>
+	public static MapEngine NewGame(int seed = 1)
+	{
+		Start(seed);
+		foreach (string input in new[] { "N", "click ClassSelectWindow/Ptr_Done", "Return", "Return", "wait 1", "click MapEngine/Ptr_SkipBtn" })
+			Do(input);
+		MapEngine engine = Scene.Get<MapEngine>();
+		for (int i = 0; i < 60 && (engine.SaveData.currentmap != 1 || engine.SaveData.PlayerParty.members.Count < 2 || engine.ThereAreEvents()); i++)
+		{
+			Do("Return");
+			Do("wait 0.5");
+		}
+		Assert.Equal(1, engine.SaveData.currentmap);
+		return engine;
+	}
+
 	/// <summary>One typed input (a key name, "click PATH", "wait SECONDS", "show"); returns the screen.</summary>
 	public static string Do(string input)
 	{
