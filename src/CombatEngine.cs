@@ -168,8 +168,8 @@ public class CombatEngine:MonoBehaviour {
 		// the bottom, and enemies from the left put the player on the right. Enemies on two
 		// opposite sides put the player in the centre.
 		playerdirection = DIRECTION_CENTER;
-		if (bottom) playerdirection = DIRECTION_DOWN;
-		if (top) playerdirection = DIRECTION_UP;
+		if (bottom) playerdirection = DIRECTION_UP;
+		if (top) playerdirection = DIRECTION_DOWN;
 		if (right) playerdirection = DIRECTION_LEFT;
 		// Left is tested after right, so a cue from both sides picks RIGHT here, but the next line
 		// resets that case to CENTER anyway.
@@ -2028,6 +2028,7 @@ public class CombatEngine:MonoBehaviour {
 	public void Defend_Btn(){
 		Sound.Play(12);
 		if (Status.Phase != PHASE_MOVEUNIT) return;
+		Units[Status.Unit].isdefending = true;
 		Units[Status.Unit].Defend(false,1.0f,this);
 		SetPhase(PHASE_EXECUTEEVENTS);
 	}

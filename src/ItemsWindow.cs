@@ -319,6 +319,20 @@ public class ItemsWindow : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The slider was dragged: the list shows the page at its position.
+	/// </summary>
+	public void MoveSlider()
+	{
+		int max = ItemList.Count - ItemButtons.Length;
+		if (max < 0)
+		{
+			max = 0;
+		}
+		index = Mathf.Clamp((int)(Slider.GetComponent<Scrollbar>().value * max), 0, max);
+		RefreshButtons();
+	}
+
+	/// <summary>
 	/// A click on a slot selects it; a click on the selected slot activates its item.
 	/// </summary>
 	public void ClickButton(int b)

@@ -202,6 +202,7 @@ public class MapEngine : MonoBehaviour
 		SaveData = new SaveDataClass();
 
 		Ptr_SkipBtn.SetActive(false);
+		Ptr_GuiTextObj.SetActive(false);
 		CloseAllWindows();
 		Window_MainMenu.GetComponent<MainMenuWindow>().Load();
 
@@ -234,6 +235,10 @@ public class MapEngine : MonoBehaviour
 			bool events = ThereAreEvents();
 
 			if (!events && !dialogopen) ReadPlayerInput(Map);
+
+			// A click on a member's party button opens the unit window (a click during a sequence is dropped).
+			int clicked = GetPanel().CheckForClickOnPartyButton();
+			if (clicked != -1 && !events && !dialogopen) OpenPartyMemberWindowFromMap(clicked);
 
 			// While a dialog is up only scripted walks go on.
 			if (events || !dialogopen)
@@ -390,7 +395,8 @@ public class MapEngine : MonoBehaviour
 			paused = false;
 			SetWindowEnabled(Window_Map, true, true);
 			PlayerUnitPanel.SetActive(true);
-			GetPanel().ActivatePartyButtons(true);
+			// On the map the buttons can also be dragged onto each other to reorder the party.
+			GetPanel().ActivatePartyButtons(true, true);
 			break;
 		case WINDOW_SETTINGS:
 			SetWindowEnabled(Window_Settings, true, true);
@@ -555,10 +561,9 @@ public class MapEngine : MonoBehaviour
 	/// </summary>
 	public void CloseUnitWindow()
 	{
-		SetWindowEnabled(Window_Unit, false, false);
-		SetWindowEnabled(Window_Map, true, true);
-		SetPauseEngine(false);
-		GetPanel().ActivatePartyButtons(true);
+		// The whole map screen comes back: the save window opened from the unit window's settings
+		// has switched the screen since (OpenWindow 3, then 2).
+		OpenWindow(WINDOW_MAP);
 	}
 
 	public void CloseBackPack()
@@ -905,7 +910,8 @@ public class MapEngine : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs the event sequence of the tile the player stepped on; the player stops there.
+	/// Runs the event sequence of the tile the player stepped on, once: the trigger is used up,
+	/// since a sequence adds its parties anew each time it runs. The player stops there.
 	/// </summary>
 	public void CheckForTileEvents(int x, int y)
 	{
@@ -915,6 +921,7 @@ public class MapEngine : MonoBehaviour
 		{
 			SaveData.PlayerParty.ClearActionsAndGoals();
 			QueueMapEvent(info.mapevent);
+			info.mapevent = 0;
 		}
 	}
 

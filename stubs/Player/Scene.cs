@@ -32,8 +32,20 @@ public static class Scene
 		{ "ControlPadObj", typeof(ControlPadClass) }, { "Window_TownListWindow", typeof(TownWindow) },
 	};
 
+	/// <summary>Fields that name the object of a field declared before them: the fled box is the button that leaves
+	/// (the code shows and hides only the box, and Return takes the fled button whenever it is active).</summary>
+	static readonly Dictionary<string, string> SameObjectAs = new Dictionary<string, string> { { "ResultsWindow.Ptr_FledBtn", "Ptr_GoldLost_Box" } };
+
 	/// <summary>Fields named like a scene component that hold something else (a text).</summary>
 	static readonly string[] NotSceneObjects = { "Ptr_Dialog", "Ptr_Difficulty" };
+
+	/// <summary>A window's parts that sit inside another of its parts (shown and hidden with it); every other part
+	/// that is no button sits inside the window's Ptr_Background when it has one.</summary>
+	static readonly Dictionary<string, string> PartParents = new Dictionary<string, string>
+	{
+		{ "DialogWindow.Ptr_T_Icon", "Ptr_Treasure" }, { "DialogWindow.Ptr_T_Name", "Ptr_Treasure" },
+		{ "DialogWindow.Ptr_Number", "Ptr_Treasure" }, { "DialogWindow.Ptr_NumberText", "Ptr_Number" },
+	};
 
 	/// <summary>How many blank objects the scene's object lists hold (tables of sprites and effects the code indexes).</summary>
 	static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>
@@ -45,6 +57,10 @@ public static class Scene
 	/// <summary>Tiles in the shared tileset of the maps.</summary>
 	const int TILES = 128;
 
+	/// <summary>The battle grid in hexes: the start areas (three rings around hexes 2 in from each edge) of
+	/// opposite sides stay apart, and the rows' draw orders (40 a row) stay under a dragged unit's 1000.</summary>
+	const int GRID_WIDTH = 15, GRID_HEIGHT = 13;
+
 	/// <summary>Buttons whose handler has another name than the button.</summary>
 	static readonly Dictionary<string, string> ButtonAliases = new Dictionary<string, string>
 	{
@@ -52,9 +68,26 @@ public static class Scene
 		{ "ClassSelectWindow.Ptr_PrefBtn", "PrevButton" }, { "ClassSelectWindow.Ptr_Done", "OKButton" }, { "KeyboardWindow.OK_Btn", "Close" },
 		{ "SettingsWindow.Ptr_ExitBtn", "Close" }, { "SettingsWindow.Ptr_FPSBtn", "ShowFPSBtn" }, { "SettingsWindow.Ptr_AnimBtn", "UnitFlipAnim" },
 		{ "SettingsWindow.Ptr_SaveBtn", "SaveGame" }, { "SettingsWindow.Ptr_LoadBtn", "LoadGame" }, { "SettingsWindow.Ptr_QuitBtn", "QuitToMainMenu" },
+		{ "UnitWindow.Ptr_Settings_Btn", "OpenSettingsWindow" }, { "SaveWindowClass.Exit_Btn", "Close" },
+		{ "UnitWindow.Ptr_Done_Btn", "Close" }, { "UnitWindow.Ptr_Backpack_Btn", "OpenBackPack" }, { "UnitWindow.Ptr_InfoObj", "RenameUnit" },
+		{ "EquipWindow.Done_Btn", "Close" }, { "ItemInfoWindow.Exit_Btn", "Close" }, { "SkillWindow.Ptr_UnlearnBtn", "DeleteSkill" },
+		{ "BackpackWindow.Exit_Btn", "Close" }, { "BackpackWindow.Use_Btn", "ClickUseButton" }, { "BackpackWindow.Drop_Btn", "ClickDropButton" },
+		{ "BackpackWindow.Sell_Btn", "ClickSellButton" }, { "BackpackWindow.Back_Btn", "ClickBackButton" },
+		{ "BackpackWindow.None_Btn", "ClickNoneButton" }, { "BackpackWindow.Equip_Btn", "ClickEquipButton" },
+		{ "SpellsWindow.Done_Btn", "Close" }, { "SpellsWindow.Cast_Btn", "ClickCast" }, { "TownWindow.Done_Btn", "Close" },
+		{ "TownWindow.Cast_Btn", "ClickCast" }, { "UnitListWindow.Cancel_Btn", "ClickCancel" },
+		{ "CastLVLWindow.Ptr_Up_Btn", "More" }, { "CastLVLWindow.Ptr_Down_Btn", "Less" }, { "CastLVLWindow.Ptr_OK_Btn", "Cast" },
+		{ "CastLVLWindow.Ptr_Cancel_Btn", "Close" }, { "CastLVLWindow.Ptr_Slider", "MoveSlider" }, { "TownWindow.Slider", "MoveSlider" },
+		{ "UnitListWindow.Ptr_Slider", "MoveSlider" }, { "SpellsWindow.Slider", "MoveSlider" }, { "ItemsWindow.Slider", "MoveSlider" },
+		{ "ShopWindow.Ptr_Buy_Btn", "BuyItem" }, { "ShopWindow.Ptr_Sell_Btn", "SellPlayerItems" }, { "ChurchWindow.Exit_Btn", "Close" },
+		{ "TavernWindow.Exit_Btn", "Close" }, { "TavernWindow.Ptr_Up", "Button_Up" }, { "TavernWindow.Ptr_Down", "Button_Down" },
+		{ "TavernWindow.Ptr_Slider", "MoveSlider" }, { "EndingWindow.OK_Btn", "Close" },
+		{ "ResultsWindow.Ptr_FledBtn", "FledOK" }, { "ResultsWindow.Ptr_Gains", "GainsOK" }, { "CombatEngine.Btn_Done", "OK_Btn" },
+		{ "CombatEngine.Btn_Auto", "AI_Btn" }, { "CombatEngine.Btn_Options", "Settings_Btn" },
 	};
 
-	/// <summary>Buttons of the scene that no field names, put under their window: name, handler, the handler's argument.</summary>
+	/// <summary>Buttons of the scene that no field names, put under their window (a path, or a field's object whose handler
+	/// takes an argument): name, handler, the handler's argument.</summary>
 	static readonly (Type window, string name, string handler, object arg)[] SceneButtons =
 	{
 		(typeof(KeyboardWindow), "ToggleCase", "ToggleCase", null), (typeof(KeyboardWindow), "Delete", "Delete", null),
@@ -62,6 +95,22 @@ public static class Scene
 		(typeof(SettingsWindow), "MusicDown", "MusicSliderButton", false), (typeof(SettingsWindow), "MusicUp", "MusicSliderButton", true),
 		(typeof(SettingsWindow), "SoundDown", "SoundSliderButton", false), (typeof(SettingsWindow), "SoundUp", "SoundSliderButton", true),
 		(typeof(SettingsWindow), "SpeedDown", "SpeedSliderButton", false), (typeof(SettingsWindow), "SpeedUp", "SpeedSliderButton", true),
+		(typeof(SaveWindowClass), "Slot1", "ClickSlot", 0), (typeof(SaveWindowClass), "Slot2", "ClickSlot", 1),
+		(typeof(SaveWindowClass), "Slot3", "ClickSlot", 2), (typeof(SaveWindowClass), "Slot4", "ClickSlot", 3),
+		(typeof(SaveWindowClass), "Slot5", "ClickSlot", 4),
+		(typeof(UnitWindow), "Ptr_Spell_Btn", "Spell", true), (typeof(SkillWindow), "Close", "Close", null),
+		(typeof(ItemInfoWindow), "Drop", "Drop", null), (typeof(ItemConfirmWindow), "Increase", "Increase", null),
+		(typeof(ItemConfirmWindow), "Decrease", "Decrease", null),
+		(typeof(EquipWindow), "Ptr_Head/Item", "EquipHead", null), (typeof(EquipWindow), "Ptr_Head/Info", "HeadInfo", null),
+		(typeof(EquipWindow), "Ptr_RHand/Item", "EquipRHand", null), (typeof(EquipWindow), "Ptr_RHand/Info", "RHandInfo", null),
+		(typeof(EquipWindow), "Ptr_LHand/Item", "EquipLHand", null), (typeof(EquipWindow), "Ptr_LHand/Info", "LHandInfo", null),
+		(typeof(EquipWindow), "Ptr_Body/Item", "EquipBody", null), (typeof(EquipWindow), "Ptr_Body/Info", "BodyInfo", null),
+		(typeof(EquipWindow), "Ptr_Feet/Item", "EquipFeet", null), (typeof(EquipWindow), "Ptr_Feet/Info", "FeetInfo", null),
+		(typeof(EquipWindow), "Ptr_Charm1/Item", "EquipCharm1", null), (typeof(EquipWindow), "Ptr_Charm1/Info", "Charm1Info", null),
+		(typeof(EquipWindow), "Ptr_Charm2/Item", "EquipCharm2", null), (typeof(EquipWindow), "Ptr_Charm2/Info", "Charm2Info", null),
+		(typeof(ChurchWindow), "Ptr_Heal_Btn", "Heal", ChurchWindow.HEALTYPE_HEALTH), (typeof(ChurchWindow), "Ptr_Magic_Btn", "Heal", ChurchWindow.HEALTYPE_MAGIC),
+		(typeof(ChurchWindow), "Ptr_All_Btn", "Heal", ChurchWindow.HEALTYPE_ALL),
+		(typeof(DialogWindow), "Ptr_Background/Ptr_YesNoBG/Yes", "Yes", null), (typeof(DialogWindow), "Ptr_Background/Ptr_YesNoBG/No", "No", null),
 	};
 
 	static Dictionary<Type, GameObject> scene;
@@ -86,12 +135,41 @@ public static class Scene
 		for (int i = 0; i < TILES; i++) StandIn.NewBlank("Tile" + i, tiles.transform).AddComponent<SpriteRenderer>().sprite = new Sprite { name = "Tile" + i };
 		StandIn.Register("Tiles/TileObjs", tiles);
 		foreach (var kv in scene.ToList()) Wire(kv.Value.GetComponent(kv.Key));
+		// Inspector values: the battle grid's size in hexes, and the hex sprite one unit (100 pixels) across.
+		Get<CombatGridClass>().Width = GRID_WIDTH;
+		Get<CombatGridClass>().Height = GRID_HEIGHT;
+		Get<CombatEngine>().Ptr_HexObj.GetComponent<SpriteRenderer>().size = new Vector2(1, 1);
+		PutPartsInTheirWindows();
 		foreach (var b in SceneButtons)
 		{
 			Component c = Get(b.window);
 			MethodInfo handler = b.window.GetMethod(b.handler);
 			object[] args = b.arg == null ? null : new[] { b.arg };
-			StandIn.NewBlank(b.name, c.transform).GetComponent<Button>().onClick.AddListener(() => handler.Invoke(c, args));
+			GameObject go = b.window.GetField(b.name)?.GetValue(c) as GameObject ?? c.transform.Find(b.name).gameObject;
+			go.GetComponent<Button>().onClick.AddListener(() => handler.Invoke(c, args));
+		}
+	}
+
+	/// <summary>A scene object that only one window (hidden at the start) names is a part of that window: its child, so
+	/// it shows and hides with the window; inside it, it starts shown and the code shows and hides it.</summary>
+	static void PutPartsInTheirWindows()
+	{
+		var owners = new Dictionary<GameObject, HashSet<Type>>();
+		foreach (var kv in scene)
+			foreach (FieldInfo f in kv.Key.GetFields(BindingFlags.Instance | BindingFlags.Public))
+			{
+				object v = f.GetValue(kv.Value.GetComponent(kv.Key));
+				GameObject go = v as GameObject ?? (v as Component)?.gameObject;
+				if (go == null || go == kv.Value || !scene.ContainsValue(go)) continue;
+				if (!owners.TryGetValue(go, out HashSet<Type> set)) owners[go] = set = new HashSet<Type>();
+				set.Add(kv.Key);
+			}
+		foreach (var kv in owners)
+		{
+			Type owner = kv.Value.First();
+			if (kv.Value.Count > 1 || ActiveAtStart.Contains(owner) || kv.Key.activeSelf) continue;
+			kv.Key.transform.SetParent(scene[owner].transform);
+			kv.Key.SetActive(true);
 		}
 	}
 
@@ -106,10 +184,29 @@ public static class Scene
 		GameObject root = scene.Values.FirstOrDefault(g => g.name == p[0]);
 		if (root != null && p.Length == 2)
 		{
-			Transform t = root.transform.Find(p[1]);
+			// A part may sit inside another part of its window: the path from the window may leave those out.
+			Transform t = Below(root.transform, p[1]) ?? root.transform.Find(p[1]);
 			return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
 		}
 		return StandIn.Find(path);
+	}
+
+	/// <summary>The nearest object below whose path ends in the given one.</summary>
+	static Transform Below(Transform root, string path)
+	{
+		var open = new Queue<(Transform t, string at)>();
+		open.Enqueue((root, ""));
+		while (open.Count > 0)
+		{
+			var (t, at) = open.Dequeue();
+			foreach (Transform child in t)
+			{
+				string p = at + child.gameObject.name;
+				if (p == path || p.EndsWith("/" + path)) return child;
+				open.Enqueue((child, p + "/"));
+			}
+		}
+		return null;
 	}
 
 	static string Norm(string s)
@@ -135,14 +232,17 @@ public static class Scene
 		Type type = c.GetType();
 		if (scene.TryGetValue(type, out GameObject own) && own != c.gameObject)
 			Console.Error.WriteLine("scene: " + c.gameObject.name + " got its own " + type.Name);
+		var parts = new List<FieldInfo>();
 		foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
 		{
 			if (f.GetValue(c) != null) continue;
 			if (f.FieldType == typeof(GameObject))
 			{
-				GameObject go = SceneObjectFor(type, f.Name) ?? StandIn.NewBlank(f.Name, c.transform);
+				GameObject go = SceneObjectFor(type, f.Name);
+				bool part = go == null && !SameObjectAs.ContainsKey(type.Name + "." + f.Name);
+				go = go ?? (part ? StandIn.NewBlank(f.Name, c.transform) : (GameObject)type.GetField(SameObjectAs[type.Name + "." + f.Name]).GetValue(c));
 				f.SetValue(c, go);
-				WireButton(c, f.Name, go);
+				if (!WireButton(c, f.Name, go) && part) parts.Add(f);
 			}
 			else if (scene.TryGetValue(f.FieldType, out GameObject so))
 				f.SetValue(c, so.GetComponent(f.FieldType));
@@ -155,6 +255,12 @@ public static class Scene
 			else if (f.FieldType == typeof(Material))
 				f.SetValue(c, new Material { name = f.Name, mainTexture = new Texture { width = 1024, height = 1024 } });
 		}
+		FieldInfo background = parts.FirstOrDefault(f => f.Name == "Ptr_Background");
+		foreach (FieldInfo f in parts)
+		{
+			FieldInfo parent = PartParents.TryGetValue(type.Name + "." + f.Name, out string p) ? type.GetField(p) : background;
+			if (parent != null && parent != f) ((GameObject)f.GetValue(c)).transform.SetParent(((GameObject)parent.GetValue(c)).transform);
+		}
 	}
 
 	static string NormButton(string s)
@@ -164,16 +270,18 @@ public static class Scene
 		return s;
 	}
 
-	static void WireButton(Component c, string field, GameObject go)
+	/// <summary>Wires the object as the button of the handler of its name; false when there is none.</summary>
+	static bool WireButton(Component c, string field, GameObject go)
 	{
 		Type type = c.GetType();
 		if (!ButtonAliases.TryGetValue(type.Name + "." + field, out string name))
 			name = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)
 				.Where(m => m.GetParameters().Length == 0 && NormButton(m.Name) == NormButton(field)).Select(m => m.Name).FirstOrDefault();
-		if (name == null) return;
+		if (name == null) return false;
 		MethodInfo handler = type.GetMethod(name, Type.EmptyTypes);
 		// A slider's handler runs when its value changes (the Scrollbar's onValueChanged).
 		if (field.EndsWith("Slider")) go.GetComponent<Scrollbar>().onValueChanged.AddListener(v => handler.Invoke(c, null));
 		else go.GetComponent<Button>().onClick.AddListener(() => handler.Invoke(c, null));
+		return true;
 	}
 }

@@ -175,6 +175,14 @@ namespace UnityEngine
 			return typeof(Component).IsAssignableFrom(typeof(T)) ? (T)(object)GetComponent(typeof(T)) : default(T);
 		}
 
+		public T[] GetComponents<T>()
+		{
+			var list = new List<T>();
+			foreach (Component c in components)
+				if (c is T t) list.Add(t);
+			return list.ToArray();
+		}
+
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in components)

@@ -73,6 +73,13 @@ namespace UnityEngine
 			return new Vector3(c.x + (position.x - Screen.width / 2f) * unit, c.y + (position.y - Screen.height / 2f) * unit, position.z);
 		}
 
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			float unit = 2 * orthographicSize / Screen.height;
+			Vector3 c = transform.position;
+			return new Vector3((position.x - c.x) / unit + Screen.width / 2f, (position.y - c.y) / unit + Screen.height / 2f, position.z - c.z);
+		}
+
 		public Ray ScreenPointToRay(Vector3 pos) { return new Ray { origin = ScreenToWorldPoint(pos), direction = new Vector3(0, 0, 1) }; }
 	}
 

@@ -18,12 +18,15 @@ public static class Driver
 		Program.Start();
 	}
 
-	/// <summary>A new game with the first class, the default name and medium difficulty, its intro skipped and
-	/// the king's dialogs read: the party (hero and captain) stands at the gate of the first town, map 1.</summary>
-	public static MapEngine NewGame(int seed = 1)
+	/// <summary>A new game with the first class (or the one that many classes on: 3 is the mage), the default name and
+	/// medium difficulty, its intro skipped and the king's dialogs read: the party (hero and captain) stands at the
+	/// gate of the first town, map 1.</summary>
+	public static MapEngine NewGame(int seed = 1, int heroClass = 0)
 	{
 		Start(seed);
-		foreach (string input in new[] { "N", "click ClassSelectWindow/Ptr_Done", "Return", "Return", "wait 1", "click MapEngine/Ptr_SkipBtn" })
+		Do("N");
+		for (int i = 0; i < heroClass; i++) Do("D");
+		foreach (string input in new[] { "click ClassSelectWindow/Ptr_Done", "Return", "Return", "wait 1", "click MapEngine/Ptr_SkipBtn" })
 			Do(input);
 		MapEngine engine = Scene.Get<MapEngine>();
 		for (int i = 0; i < 60 && (engine.SaveData.currentmap != 1 || engine.SaveData.PlayerParty.members.Count < 2 || engine.ThereAreEvents()); i++)
