@@ -145,7 +145,15 @@ namespace UnityEngine
 		public Transform transform { get { return transformRef; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public void SetActive(bool value) { active = value; }
+		/// <summary>When the object was last shown: objects shown earlier update first (see StandIn.RunFrame).</summary>
+		internal long shownAt;
+		static long shows;
+
+		public void SetActive(bool value)
+		{
+			if (value && !active) shownAt = ++shows;
+			active = value;
+		}
 
 		public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
 

@@ -2,6 +2,7 @@
 // frame loop with its input, driven by the host program (stubs/Player) and by the tests.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine.UI;
 
@@ -61,7 +62,8 @@ namespace UnityEngine
 		{
 			var list = new List<Behaviour>();
 			var stack = new Stack<GameObject>();
-			for (int i = roots.Count - 1; i >= 0; i--) stack.Push(roots[i]);
+			List<GameObject> order = roots.OrderBy(g => g.shownAt).ToList();
+			for (int i = order.Count - 1; i >= 0; i--) stack.Push(order[i]);
 			while (stack.Count > 0)
 			{
 				GameObject go = stack.Pop();
@@ -74,7 +76,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>One frame: Start once on components not yet started, then Update on every enabled component of
-		/// every active object. Keys given are down for this frame only.</summary>
+		/// every active object; a window shown earlier updates before one shown over it, so that a key the top window
+		/// closes on is not taken again by the window it hands back to. Keys given are down for this frame only.</summary>
 		public static void RunFrame(params KeyCode[] keys)
 		{
 			Input.down.Clear();

@@ -38,7 +38,8 @@ public class SaveTests
 		Assert.Contains("Save 1", Driver.Do("click SaveWindowClass/Slot1"));
 		Driver.Do("Backspace");
 		Driver.Do("A");
-		string screen = Driver.Do("Return");
+		Driver.Do("Return");
+		string screen = Driver.Do("wait 0.1");
 		Assert.Contains("保存成功", screen);
 		Assert.Contains("Save A", screen);
 		byte[] file = File.ReadAllBytes(Path.Combine(Driver.DataPath, "Saves", "MQSave1.sav"));
@@ -82,7 +83,8 @@ public class SaveTests
 		OpenSettings();
 		Driver.Do("S");
 		Driver.Do("Alpha1");
-		Assert.Contains("保存失败！", Driver.Do("Return"));
+		Driver.Do("Return");
+		Assert.Contains("保存失败！", Driver.Do("wait 0.1"));
 		Driver.Do("Escape");
 		Driver.Do("L");
 		Driver.Do("Alpha2");
