@@ -22,6 +22,7 @@ namespace UnityEngine
 			assets.Clear();
 			Input.ResetInputAxes();
 			Application.quitRequested = false;
+			Errors.Clear();
 		}
 
 		/// <summary>What Resources.Load gives for the path (a prefab that stays out of the scene, or an asset).</summary>
@@ -55,7 +56,22 @@ namespace UnityEngine
 			Type t = c.GetType();
 			if (!methods.TryGetValue((t, message), out MethodInfo m))
 				methods[(t, message)] = m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-			m?.Invoke(c, null);
+			if (m != null) Guard(() => m.Invoke(c, null));
+		}
+
+		/// <summary>What the game's code threw in a frame or a click since the start: as Unity does, the frame goes on, and
+		/// the exception is printed to standard error.</summary>
+		public static List<Exception> Errors = new List<Exception>();
+
+		static void Guard(Action a)
+		{
+			try { a(); }
+			catch (Exception e)
+			{
+				while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+				Errors.Add(e);
+				Console.Error.WriteLine(e);
+			}
 		}
 
 		static List<Behaviour> Live()
@@ -94,7 +110,7 @@ namespace UnityEngine
 		public static void Click(GameObject go)
 		{
 			foreach (Component c in go.components.ToArray())
-				if (c is Button b) { if (b.enabled && b.interactable) b.onClick.Invoke(); }
+				if (c is Button b) { if (b.enabled && b.interactable) Guard(b.onClick.Invoke); }
 				else { Send(c, "OnMouseDown"); Send(c, "OnMouseUp"); Send(c, "OnMouseUpAsButton"); }
 		}
 

@@ -16,6 +16,7 @@ public static class Driver
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
 		UnityEngine.Random.InitState(seed);
 		Program.Start();
+		Assert.Empty(UnityEngine.StandIn.Errors);
 	}
 
 	/// <summary>A new game with the first class (or the one that many classes on: 3 is the mage), the default name and
@@ -43,6 +44,7 @@ public static class Driver
 	{
 		string screen = Program.Do(input);
 		Assert.False(screen.StartsWith("no object") || screen.StartsWith("unknown input"), screen);
+		Assert.Empty(UnityEngine.StandIn.Errors);
 		return screen;
 	}
 }
