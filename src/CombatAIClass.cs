@@ -188,11 +188,21 @@ public class CombatAIClass
 			}
 		}
 
+		// Steps are counted breadth first around objects (units do not block): FindHexesForRange
+		// walks the grid in row order, so the steps it gives far out can be more than the shortest.
+		Queue<Coords> open = new Queue<Coords>();
 		foreach(CombatUnitClass enemy in Ptr_CombatEngine.GetUnitList()){
 			if (enemy.alignment == Ptr_U.alignment) continue;
 			if (!enemy.Ptr_ShapeShift.IsFlagOn(2)) continue;
-			foreach(Coords c in Grid.FindHexesForRange(enemy.hex.x, enemy.hex.y, far * 100, false, true, -1, false, false, false)){
-				if (c.r < steps[c.y, c.x]) steps[c.y, c.x] = c.r;
+			steps[enemy.hex.y, enemy.hex.x] = 0;
+			open.Enqueue(enemy.hex);
+		}
+		while (open.Count > 0){
+			Coords h = open.Dequeue();
+			foreach(Coords c in Grid.Hexes[h.y, h.x].AdjHexes){
+				if (!Grid.CanPutUnitOnHex(c.x, c.y) || steps[c.y, c.x] <= steps[h.y, h.x] + 1) continue;
+				steps[c.y, c.x] = steps[h.y, h.x] + 1;
+				open.Enqueue(c);
 			}
 		}
 

@@ -1424,6 +1424,9 @@ public class CombatUnitClass
 					NewEvent.hexes.Add( new Coords(h.x, h.y, 0) );
 				}
 				Ptr_CombatEngine.CombatEventHandler.AddEvent(NewEvent);
+				
+				// The skeleton was made hidden; it fades in as the golem does.
+				spelleffects[0].unit.UnitGFX.GetComponent<UnitGFXClass>().FadeIn(1.0f);
 			}
 			else if(Ptr_Move.spell.spell.type == 41) {
 				

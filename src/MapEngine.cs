@@ -234,7 +234,11 @@ public class MapEngine : MonoBehaviour
 		{
 			bool events = ThereAreEvents();
 
-			if (!events && !dialogopen) ReadPlayerInput(Map);
+			if (!events && !dialogopen)
+			{
+				RemoveBeatenParties();
+				ReadPlayerInput(Map);
+			}
 
 			// A click on a member's party button opens the unit window (a click during a sequence is dropped).
 			int clicked = GetPanel().CheckForClickOnPartyButton();
@@ -349,19 +353,34 @@ public class MapEngine : MonoBehaviour
 	//----------------------------------------------------------------------
 	/// <summary>
 	/// Shows or hides a window; interactive switches every Button under it on or off, which is what
-	/// the windows' key loops test.
+	/// the windows' key loops test. A button the window itself had turned off (a reward already
+	/// taken) when it was switched off stays off when it is switched on again.
 	/// </summary>
 	public void SetWindowEnabled(GameObject window, bool active, bool interactive)
 	{
 		window.SetActive(active);
-		SetButtonsEnabled(window.transform, interactive);
+		bool was;
+		if (!windowsInteractive.TryGetValue(window, out was)) was = true;
+		windowsInteractive[window] = interactive;
+		SetButtonsEnabled(window.transform, interactive, was);
 	}
 
-	private void SetButtonsEnabled(Transform t, bool enabled)
+	private Dictionary<GameObject, bool> windowsInteractive = new Dictionary<GameObject, bool>();
+	private HashSet<Button> buttonsLeftOff = new HashSet<Button>();
+
+	private void SetButtonsEnabled(Transform t, bool enabled, bool wasinteractive)
 	{
 		Button b = t.GetComponent<Button>();
-		if (b != null) b.enabled = enabled;
-		foreach (Transform child in t) SetButtonsEnabled(child, enabled);
+		if (b != null)
+		{
+			if (!enabled && wasinteractive)
+			{
+				if (b.enabled) buttonsLeftOff.Remove(b);
+				else buttonsLeftOff.Add(b);
+			}
+			if (!enabled || !buttonsLeftOff.Contains(b)) b.enabled = enabled;
+		}
+		foreach (Transform child in t) SetButtonsEnabled(child, enabled, wasinteractive);
 	}
 
 	private void CloseAllWindows()
@@ -1115,20 +1134,39 @@ public class MapEngine : MonoBehaviour
 	}
 
 	/// <summary>
-	/// After a battle: parties with no living member leave the map and count for kill quests.
+	/// After a battle: parties with no living member count for kill quests and leave the map. A
+	/// battle with a win sequence keeps them until that sequence is over, since the sequence
+	/// fades them out itself (RemoveBeatenParties).
 	/// </summary>
 	public void CheckForMapForDeadParties()
 	{
 		List<PartyClass> parties = new List<PartyClass>(GetCurrentMapPtr().UnitGroups);
+		bool winsequence = parties.Exists(p => IsBeaten(p) && p.WinEvent > 0);
 		foreach (PartyClass party in parties)
 		{
-			if (party.members.Count > 0 && party.CountLivingMembers() == 0)
+			if (IsBeaten(party))
 			{
 				SaveData.Quests.MapQuestKillPartiesCheck(party.UniqueID, this);
-				DeletePartyFromMap(party, -1);
+				if (!winsequence) DeletePartyFromMap(party, -1);
 			}
 		}
 		UpdatePlayerMapGraphic();
+	}
+
+	private static bool IsBeaten(PartyClass party)
+	{
+		return party.members.Count > 0 && party.CountLivingMembers() == 0;
+	}
+
+	/// <summary>
+	/// Beaten parties still on the map once no sequence runs leave it.
+	/// </summary>
+	private void RemoveBeatenParties()
+	{
+		foreach (PartyClass party in new List<PartyClass>(GetCurrentMapPtr().UnitGroups))
+		{
+			if (IsBeaten(party)) DeletePartyFromMap(party, -1);
+		}
 	}
 
 	/// <summary>

@@ -82,10 +82,10 @@ public class ResultsWindow : MonoBehaviour
 			}
 		}
 		// ClickOption turns off both option buttons, so a second key press can't claim the other
-		// reward too.
+		// reward too. The buttons sit in the options box, hidden on a defeat or a flight.
 		if (Input.GetKeyDown(KeyCode.Keypad1) || Input.GetKeyDown(KeyCode.Alpha1) || Input.GetKeyDown(KeyCode.LeftArrow))
 		{
-			if (Ptr_Option1Btn.activeSelf && Ptr_Option1Btn.GetComponent<Button>().enabled == true)
+			if (Ptr_Option1Btn.activeInHierarchy && Ptr_Option1Btn.GetComponent<Button>().enabled == true)
 			{
 				ClickOption(0);
 				return;
@@ -93,7 +93,7 @@ public class ResultsWindow : MonoBehaviour
 		}
 		if (Input.GetKeyDown(KeyCode.Keypad2) || Input.GetKeyDown(KeyCode.Alpha2) || Input.GetKeyDown(KeyCode.RightArrow))
 		{
-			if (Ptr_Option2Btn.activeSelf && Ptr_Option2Btn.GetComponent<Button>().enabled == true)
+			if (Ptr_Option2Btn.activeInHierarchy && Ptr_Option2Btn.GetComponent<Button>().enabled == true)
 			{
 				ClickOption(1);
 				return;

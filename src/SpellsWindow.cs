@@ -638,6 +638,8 @@ public class SpellsWindow : MonoBehaviour
 					switch(info.spell.type)
 					{
 						case 50://town gate
+						// The spell list stays shown behind the town list but takes no key or click, as for the revive list.
+						Ptr_MapEngineObj.GetComponent<MapEngine>().SetWindowEnabled(Ptr_MapEngineObj.GetComponent<MapEngine>().Window_Spells,true,false);
 						Ptr_MapEngineObj.GetComponent<MapEngine>().Window_TownListWindow.GetComponent<TownWindow>().Load(info,ExecuteSpellMap,CancelTownGate);
 						break;
 					}

@@ -184,8 +184,8 @@ public class UnitWindow : MonoBehaviour
 			Ptr_AI_Btn.SetActive(true);
 			Ptr_Fire_Btn.SetActive(true);
 		}
-		//the last member of the party can't be fired
-		if (Ptr_Party.members.Count < 2 || Ptr_Unit.IsFlagOn(4) == false)
+		//the last member of the party can't be fired; the battle's unit info has no party
+		if (Ptr_Party == null || Ptr_Party.members.Count < 2 || Ptr_Unit.IsFlagOn(4) == false)
 		    Ptr_Fire_Btn.SetActive(false);
         
         

@@ -45,6 +45,9 @@ public static class Scene
 	{
 		{ "DialogWindow.Ptr_T_Icon", "Ptr_Treasure" }, { "DialogWindow.Ptr_T_Name", "Ptr_Treasure" },
 		{ "DialogWindow.Ptr_Number", "Ptr_Treasure" }, { "DialogWindow.Ptr_NumberText", "Ptr_Number" },
+		{ "ResultsWindow.Ptr_Options", "Ptr_Options_Box" }, { "ResultsWindow.Ptr_Option1Btn", "Ptr_Options_Box" },
+		{ "ResultsWindow.Ptr_Option2Btn", "Ptr_Options_Box" },
+		{ "ChurchWindow.Ptr_HealCost", "Ptr_Heal_Btn" }, { "ChurchWindow.Ptr_MagicCost", "Ptr_Magic_Btn" }, { "ChurchWindow.Ptr_AllCost", "Ptr_All_Btn" },
 	};
 
 	/// <summary>How many blank objects the scene's object lists hold (tables of sprites and effects the code indexes).</summary>
@@ -260,6 +263,14 @@ public static class Scene
 		{
 			FieldInfo parent = PartParents.TryGetValue(type.Name + "." + f.Name, out string p) ? type.GetField(p) : background;
 			if (parent != null && parent != f) ((GameObject)f.GetValue(c)).transform.SetParent(((GameObject)parent.GetValue(c)).transform);
+		}
+		// Buttons and object lists named in PartParents go inside their part too.
+		foreach (var kv in PartParents.Where(kv => kv.Key.StartsWith(type.Name + ".")))
+		{
+			FieldInfo f = type.GetField(kv.Key.Substring(type.Name.Length + 1));
+			if (parts.Contains(f)) continue;
+			Transform to = ((GameObject)type.GetField(kv.Value).GetValue(c)).transform;
+			foreach (GameObject go in f.GetValue(c) as GameObject[] ?? new[] { (GameObject)f.GetValue(c) }) go.transform.SetParent(to);
 		}
 	}
 

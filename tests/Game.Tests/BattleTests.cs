@@ -174,6 +174,8 @@ public class BattleTests
 		CombatUnitClass m = Unit(mage.name);
 		CombatUnitClass scout = CE.GetUnitList().First(u => u.alignment == 2);
 		Assert.Same(m, CE.GetCurrentMovingUnit());
+		// The captain, played by the AI, comes up too: the scout lasts the five turns.
+		scout.Ptr_ShapeShift.Skills[SkillLUTClass.HEALTH].AddToFloor(3000);
 
 		// Move: a flashing hex, then OK.
 		Coords to = Flashing(CombatGridClass.FLASH_ALLYTURN);
@@ -328,5 +330,20 @@ public class BattleTests
 		Assert.True(me.Window_Map.activeSelf);
 		Assert.Null(me.FindPartyByUniqueID(101, -1));
 		Assert.Equal((pos.x, pos.y), (me.SaveData.PlayerParty.GetMapPos().x, me.SaveData.PlayerParty.GetMapPos().y));
+	}
+
+	[Fact]
+	public void AutoWalksAUnitWithNoTargetInReachTowardTheEnemyAcrossTheField()
+	{
+		// Far apart on an open field (a place where the old step count left both sides defending).
+		IntoTurns();
+		foreach (HexClass h in Grid.Hexes) h.RemoveObject();
+		CombatUnitClass hero = CE.GetCurrentMovingUnit(), goblin = CE.GetUnitList().First(u => u.alignment == 2);
+		CE.GetUnitList().First(u => u.alignment == 0 && u != hero).SetOnHex(0, 12, Grid);
+		goblin.SetOnHex(13, 4, Grid);
+		hero.SetOnHex(5, 7, Grid);
+		Driver.Do("A");
+		for (int i = 0; i < 100 && CE.Status.Phase == CombatEngine.PHASE_EXECUTEEVENTS; i++) Driver.Do("wait 0.05");
+		Assert.True(CombatUnitClass.GetDistanceBetween2Units(hero.hex, goblin.hex, CE) < 8);
 	}
 }

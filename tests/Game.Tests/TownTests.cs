@@ -48,6 +48,10 @@ public class TownTests
 		// The second row costs more than the 500 gold: its Buy button is off and B does nothing.
 		Assert.DoesNotContain("[ShopWindow/Ptr_Buy_Btn]", Driver.Do("Alpha2"));
 		Assert.DoesNotContain("[ItemConfirmWindow/Ok_Btn]", Driver.Do("B"));
+		// Its info looked at and closed, it still cannot be bought.
+		Driver.Do("I");
+		Driver.Do("Escape");
+		Assert.DoesNotContain("[ItemConfirmWindow/Ok_Btn]", Driver.Do("B"));
 		Driver.Do("Alpha3");
 		Assert.Contains("[ItemConfirmWindow/Ok_Btn]", Driver.Do("B"));
 		Driver.Do("Return");
