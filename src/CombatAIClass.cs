@@ -2,20 +2,14 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The computer player in battle. For the unit whose turn it is, every weapon attack (from its own
-/// hex or any hex it can walk to) and every spell it may cast (at every hex the spell can reach) is
-/// played out on copies of the units, and rated by how much it raises the strength of the unit's
-/// side against everybody else (CombatUnitClass.GetCurrentStrength). The best one is carried out
-/// the way CombatEngine carries out the player's move. With nothing worth doing, the unit walks
-/// toward the nearest enemy, or defends.
+/// The computer player in battle. Every weapon attack (from any hex the unit can reach) and spell
+/// it may cast is played out on copies of the units and rated by how much it raises its side's
+/// strength (CombatUnitClass.GetCurrentStrength); the best is carried out. With nothing worth
+/// doing, the unit walks toward the nearest enemy, or defends.
 /// </summary>
 public class CombatAIClass
 {
 	private CombatEngine Ptr_CombatEngine;
-
-	public CombatAIClass()
-	{
-	}
 
 	public void Init(CombatEngine Ptr_CE)
 	{
@@ -193,7 +187,7 @@ public class CombatAIClass
 		Queue<Coords> open = new Queue<Coords>();
 		foreach(CombatUnitClass enemy in Ptr_CombatEngine.GetUnitList()){
 			if (enemy.alignment == Ptr_U.alignment) continue;
-			if (!enemy.Ptr_ShapeShift.IsFlagOn(2)) continue;
+			if (!enemy.Ptr_ShapeShift.IsFlagOn(UnitClass.FLAG_ALIVE)) continue;
 			steps[enemy.hex.y, enemy.hex.x] = 0;
 			open.Enqueue(enemy.hex);
 		}

@@ -61,10 +61,6 @@ public class CombatTerrainClass
 
 	private CombatTileInfo NoTerrain = new CombatTileInfo();
 
-	public CombatTerrainClass()
-	{
-	}
-
 	/// <summary>
 	/// One combat tile: its graphic, whether it mixes with the neighbouring map tiles, the percent
 	/// chance of an object on each hex, the objects it may get, and the grid's object budget.
@@ -90,9 +86,6 @@ public class CombatTerrainClass
 
 	public void Init()
 	{
-		TileLUT.Clear();
-		ObjectLUT.Clear();
-
 		AddTile(TILE_GRASS, true, 12, new int[] { OBJ_TREE, OBJ_BUSH, OBJ_ROCK, OBJ_STONES, OBJ_FLOWERS });
 		AddTile(TILE_DIRT, true, 8, new int[] { OBJ_ROCK, OBJ_STONES, OBJ_BUSH });
 		AddTile(TILE_FOREST, true, 30, new int[] { OBJ_TREE, OBJ_PINE, OBJ_BUSH, OBJ_STUMP });

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class ControlPadClass : MonoBehaviour
 {
-	public bool locked = false;
+	bool locked = false;
 
 	public void LockTheControllerUntilUp()
 	{

@@ -1,10 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Combat-event codes that CombatEventSystem.Update dispatches on (CombatEventClass.type). The
-/// numbers are the ones the builders in CombatEventClass, CombatUnitClass, CombPathfindClass and
-/// CombatEngine write as literals, so each literal reaches the handler that reads what it fills.
-/// 0 is left for Wait events, which set no type.
+/// Combat-event codes that CombatEventSystem.Update dispatches on (CombatEventClass.type), matching
+/// the literals the event builders write. 0 is left for Wait events, which set no type.
 /// </summary>
 public static class EVENTS
 {

@@ -11,7 +11,6 @@ using UnityEngine;
 public class ItemClass
 {
 	//item types
-	public const byte TYPE_NONE = 0;
 	public const byte TYPE_GOLD = 1;
 	public const byte TYPE_POTION = 2;
 	public const byte TYPE_SHIELD = 7;

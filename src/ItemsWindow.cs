@@ -377,12 +377,7 @@ public class ItemsWindow : MonoBehaviour
 		}
 		ItemSlotClass item = GetSelectedItem();
 		Ptr_OpenInfo();
-		Ptr_MapEngineObj.GetComponent<MapEngine>().Window_ItemInfo.GetComponent<ItemInfoWindow>().Load(GetValue(item), item, this, CloseItemInfo, showgold);
-	}
-
-	void CloseItemInfo()
-	{
-		Ptr_CloseInfo();
+		Ptr_MapEngineObj.GetComponent<MapEngine>().Window_ItemInfo.GetComponent<ItemInfoWindow>().Load(GetValue(item), item, this, () => Ptr_CloseInfo(), showgold);
 	}
 
 	void PressItem(int b)

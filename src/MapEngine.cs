@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -67,7 +66,6 @@ public class MapEngine : MonoBehaviour
 
 			Maps = new MapClass[MapClass.MAX_MAPS];
 			for (int m = 0; m < Maps.Length; m++) Maps[m] = new MapClass();
-			currentmap = 0;
 
 			Shops = new ShopsClass();
 			Gold = new CurrencyClass();
@@ -76,9 +74,6 @@ public class MapEngine : MonoBehaviour
 			Quests = new QuestLUTClass();
 			Quests.Init();
 
-			difficulty = 0;
-			steps_taken = 0;
-			enemies_killed = 0;
 			showbattletutorial = true;
 			timepasses = true;
 		}
@@ -339,8 +334,7 @@ public class MapEngine : MonoBehaviour
 
 	public static GameObject MakeCopyOfObj(GameObject src)
 	{
-		GameObject copy = Instantiate(src, new Vector3(0, 0, 0), Quaternion.identity);
-		return copy;
+		return Instantiate(src, new Vector3(0, 0, 0), Quaternion.identity);
 	}
 
 	public static void DeleteObj(GameObject obj)
@@ -391,10 +385,7 @@ public class MapEngine : MonoBehaviour
 			Window_Keyboard, Window_MainMenu, Window_Map, Window_Saves, Window_SelectPartyUnit,
 			Window_Settings, Window_Shop, Window_Skill, Window_Spells, Window_Tavern,
 			Window_TownListWindow, Window_Unit, Window_UnitListWindow, Window_YesNo };
-		foreach (GameObject w in windows)
-		{
-			if (w != null) SetWindowEnabled(w, false, false);
-		}
+		foreach (GameObject w in windows) SetWindowEnabled(w, false, false);
 		PlayerUnitPanel.SetActive(false);
 	}
 
@@ -467,8 +458,6 @@ public class MapEngine : MonoBehaviour
 			PlayerUnitPanel.SetActive(true);
 			SetWindowEnabled(Window_Backpack, true, true);
 			break;
-		default:
-			break;
 		}
 	}
 
@@ -477,18 +466,13 @@ public class MapEngine : MonoBehaviour
 	/// </summary>
 	public void FlashText(string text, Vector2 pos, int size)
 	{
-		AddGuiText(text, pos, Ptr_GuiTextObj.GetComponent<Text>().color, size, 0.0f, FLASHTEXT_HOLD, FLASHTEXT_FADE);
+		PutGuiText(text, pos, Ptr_GuiTextObj.GetComponent<Text>().color, size, 0.0f, FLASHTEXT_HOLD, FLASHTEXT_FADE);
 	}
 
 	/// <summary>
 	/// A GUI text that fades in, stays and fades out over the given seconds (the credits).
 	/// </summary>
 	public void PutGuiText(string text, Vector2 pos, Color color, int size, float fadein, float hold, float fadeout)
-	{
-		AddGuiText(text, pos, color, size, fadein, hold, fadeout);
-	}
-
-	private void AddGuiText(string text, Vector2 pos, Color color, int size, float fadein, float hold, float fadeout)
 	{
 		GameObject obj = MakeCopyOfObj(Ptr_GuiTextObj);
 		obj.name = "GuiText";
@@ -810,7 +794,6 @@ public class MapEngine : MonoBehaviour
 	/// </summary>
 	public void WarpPartyTo(PartyClass party, Coords pos, bool effect)
 	{
-		if (party == null) return;
 		party.ClearActionsAndGoals();
 		party.location.SetAllTile(pos.x, pos.y);
 		if (effect) Sound.Play(48);
@@ -998,9 +981,6 @@ public class MapEngine : MonoBehaviour
 				GetES().EnterShop(shop.type, info.index);
 		}
 		break;
-
-		default:
-			break;
 		}
 	}
 
@@ -1048,8 +1028,6 @@ public class MapEngine : MonoBehaviour
 		case MapClass.INFO_PORTAL:
 			CheckForDoorsOrPortals(x, y);
 			return;
-		default:
-			break;
 		}
 
 		PartyClass party = Map.CheckForPartyAtPos(x, y);

@@ -1,11 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Map-event codes that MapEventSystem.HandleEvents dispatches on (MapEventClass.type). Several
-/// files queue map events with literal numbers (MapEventClass, SpellsWindow, ChurchWindow,
-/// SaveWindowClass, CombatEngine); each of those numbers is the code of the handler that reads
-/// what that caller fills in. 27 (MapEventClass.Wait) is TYPE_LEVELUP, whose handler does nothing
-/// and so leaves a timed event waiting; an unknown type is deleted at once.
+/// Map-event codes that MapEventSystem.HandleEvents dispatches on (MapEventClass.type), matching
+/// the literals other files queue. 27 (MapEventClass.Wait) is TYPE_LEVELUP, whose handler does
+/// nothing, so a timed event just waits; an unknown type is deleted at once.
 /// </summary>
 public static class MapEventDefs
 {

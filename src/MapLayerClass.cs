@@ -30,10 +30,6 @@ public class MapLayerClass
 	public bool wraparoundx;
 	public bool wraparoundy;
 
-	public MapLayerClass()
-	{
-	}
-
 	/// <summary>
 	/// Sizes the layer and clears its tiles and drift. The speeds, move rates and wrap flags that
 	/// MapClass read from the file before this call are kept.

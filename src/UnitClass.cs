@@ -85,17 +85,8 @@ public class UnitClass
 	public void Create( string n, short uclass, int id, bool isally, UnitClassLUTClass Ptr_UnitLUT )
 	{
 		name = n;
-		unitclass = uclass;
 		UnitID = id;
-
-		UnitClassLUTClass.UnitInfo info = Ptr_UnitLUT.Table[(int)unitclass];
-		graphic = info.graphic;
-		scale = info.scale;
-
-		level = 1;
-		experience = 0;
-		kills = 0;
-		fee = 100;
+		ChangeClass( uclass, Ptr_UnitLUT );
 
 		flags = FLAG_ALIVE;
 		if( isally )
@@ -103,22 +94,13 @@ public class UnitClass
 			flags |= FLAG_ALLY;
 		}
 
-		for( int i=0; i<Skills.Length; i++ )
-		{
-			Skills[i] = new SkillClass();
-			Skills[i].Create( (byte)i, (byte)i, 0 );
-			Skills[i].SetLevelUpRange( (short)info.SkillTemplate.GetSkillLow(i), (short)info.SkillTemplate.GetSkillHigh(i) );
-		}
-
-		foreach( UnitClassLUTClass.ClassSkillLevelGuide guide in info.SkillLevelGuide )
+		foreach( UnitClassLUTClass.ClassSkillLevelGuide guide in Ptr_UnitLUT.Table[(int)unitclass].SkillLevelGuide )
 		{
 			if( guide.leveltolearn <= 1 )
 			{
 				IncreaseOrLearnSkill( guide.skill, 0 );
 			}
 		}
-
-		Effects.Init();
 	}
 
 	/// Takes the look and the skill growth of another class; skills and level stay.

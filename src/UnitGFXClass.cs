@@ -20,8 +20,6 @@ public class UnitGFXClass : MonoBehaviour
 	public GameObject Ptr_ChanceToHit;	// Text
 	public GameObject Ptr_Swords;		// marks a unit that can be attacked
 
-	public const int SKILL_HEALTH = 1;
-	public const int SKILL_MAGIC = 3;
 	public static readonly Color32 DEADCOLOR = new Color32(150, 150, 200, 255);
 	public static readonly Color32 GHOSTCOLOR = new Color32(200, 220, 255, 140);
 	public const float GHOSTSCALE = 0.3f;		// the usual unit scale
@@ -336,8 +334,8 @@ public class UnitGFXClass : MonoBehaviour
 	/// </summary>
 	public void UpdateBars(SkillLUTClass Ptr_SkillLUT)
 	{
-		SetBar(Ptr_HealthBar, Ptr_Unit.Skills[SKILL_HEALTH].GetPercent());
-		SetBar(Ptr_MagicBar, Ptr_Unit.Skills[SKILL_MAGIC].GetPercent());
+		SetBar(Ptr_HealthBar, Ptr_Unit.Skills[SkillLUTClass.HEALTH].GetPercent());
+		SetBar(Ptr_MagicBar, Ptr_Unit.Skills[SkillLUTClass.MAGIC].GetPercent());
 	}
 
 	/// <summary>

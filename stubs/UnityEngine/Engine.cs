@@ -14,11 +14,11 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Period = 46,
+		Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Period = 46,
 		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
 		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
 		Delete = 127,
-		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
+		Keypad1 = 257, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
 		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
 		PageUp = 280, PageDown = 281,
 		CapsLock = 301, RightShift = 303, LeftShift = 304
@@ -28,11 +28,9 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static HashSet<KeyCode> down = new HashSet<KeyCode>();
-		internal static HashSet<KeyCode> held = new HashSet<KeyCode>();
-		internal static Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		public static Vector3 mousePosition { get; internal set; }
-		public static bool anyKey { get { return held.Count > 0 || down.Count > 0; } }
+		public static bool anyKey { get { return down.Count > 0; } }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyDown(string name)
 		{
@@ -40,9 +38,10 @@ namespace UnityEngine
 				if (KeyName(k) == name) return true;
 			return false;
 		}
-		public static bool GetKey(KeyCode key) { return held.Contains(key) || down.Contains(key); }
-		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
-		public static void ResetInputAxes() { down.Clear(); held.Clear(); axes.Clear(); }
+		public static bool GetKey(KeyCode key) { return down.Contains(key); }
+		/// <summary>No wheel or stick: every axis rests at 0.</summary>
+		public static float GetAxis(string axisName) { return 0f; }
+		public static void ResetInputAxes() { down.Clear(); }
 
 		/// <summary>Unity's key name of a letter or digit key ("a", "1").</summary>
 		static string KeyName(KeyCode k)
@@ -96,7 +95,7 @@ namespace UnityEngine
 		public static int vSyncCount { get; set; }
 	}
 
-	public enum DeviceType { Unknown, Handheld, Console, Desktop }
+	public enum DeviceType { Handheld, Desktop }
 
 	public static class SystemInfo
 	{

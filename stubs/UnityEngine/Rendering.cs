@@ -49,7 +49,7 @@ namespace UnityEngine
 		public Mesh mesh { get; set; }
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { MiddleCenter }
 
 	public sealed class TextMesh : Component
 	{
@@ -63,7 +63,7 @@ namespace UnityEngine
 	{
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 		public float orthographicSize { get; set; } = 5;
-		public float aspect { get { return (float)Screen.width / Screen.height; } set { } }
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		/// <summary>Orthographic: the screen maps onto 2*orthographicSize world units of height around the camera.</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 position)
@@ -91,10 +91,9 @@ namespace UnityEngine
 		public float volume { get; set; } = 1;
 		public bool loop { get; set; }
 		public bool playOnAwake { get; set; }
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
+		public void Pause() { }
 	}
 
 	public class Animator : Behaviour

@@ -122,7 +122,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static IEnumerable<GameObject> All()
+		static IEnumerable<GameObject> All()
 		{
 			var stack = new Stack<GameObject>();
 			for (int i = roots.Count - 1; i >= 0; i--) stack.Push(roots[i]);
@@ -165,6 +165,5 @@ namespace UnityEngine
 		}
 
 		public static void SetMouse(Vector3 position) { Input.mousePosition = position; }
-		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
 	}
 }

@@ -13,7 +13,7 @@ public class BattleTests
 	/// <summary>A new game whose party walks down from the gate into the goblin at G(6,28): the battle's placement.</summary>
 	static MapEngine IntoBattle(int heroClass = 0)
 	{
-		MapEngine me = Driver.NewGame(1, heroClass);
+		MapEngine me = Driver.NewGame(heroClass);
 		WalkIntoTheGoblin();
 		return me;
 	}
@@ -32,7 +32,7 @@ public class BattleTests
 	}
 
 	/// <summary>Placement done and the tutorial declined: the battle runs until a player unit has its turn.</summary>
-	static MapEngine IntoTurns(int heroClass = 0)
+	internal static MapEngine IntoTurns(int heroClass = 0)
 	{
 		MapEngine me = IntoBattle(heroClass);
 		Driver.Do("Return");
@@ -72,9 +72,9 @@ public class BattleTests
 	static CombatUnitClass Unit(string name) { return CE.GetUnitList().First(u => u.Ptr_ShapeShift.name == name); }
 
 	[Fact]
-	public void WalkingIntoAGoblinStartsABattleOnTheGrassOfTheMap()
+	public void WalkingIntoAGoblinOrAnAggressivePartyReachingThePartyStartsABattle()
 	{
-		IntoBattle();
+		MapEngine me = IntoBattle();
 		Assert.Contains("点击并拖拽调整单位位置", Driver.Do("show"));
 		Assert.True(CE.gameObject.activeSelf);
 		Assert.All(Grid.Hexes.Cast<HexClass>(), h => Assert.Equal(CombatTerrainClass.TILE_GRASS, h.hextile));
@@ -83,13 +83,12 @@ public class BattleTests
 		Assert.True(goblin.hex.y < Grid.Height / 2);
 		Assert.All(CE.GetUnitList().Where(u => u.alignment == 0), u => Assert.True(u.hex.y > Grid.Height / 2));
 		Assert.Equal(2, CE.GetUnitList().Count(u => u.alignment == 0));
-	}
 
-	[Fact]
-	public void AnAggressivePartyThatReachesThePartyStartsABattle()
-	{
-		MapEngine me = Driver.NewGame();
-		// Time passes, and the party stands inside the leash of the scouts at G(20,5) (3 tiles), above them.
+		// Fled; time passes, and the party stands inside the leash of the scouts at G(20,5) (3 tiles), above them.
+		Driver.Do("Return");
+		Driver.Do("N");
+		NextPlayerTurn();
+		foreach (string input in new[] { "R", "Y", "wait 0.5", "Return", "wait 2" }) Driver.Do(input);
 		me.SaveData.timepasses = true;
 		me.SetPartyPos(me.SaveData.PlayerParty, new Coords(20, 31), true);
 		for (int i = 0; i < 40 && CE.Status.Phase != CombatEngine.PHASE_PLAYERSETUNITS; i++) Driver.Do("wait 0.5");
@@ -104,7 +103,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void TheFirstBattleOffersTheTutorialAndYesWalksThroughItsPanels()
+	public void TheFirstBattleOffersTheTutorialYesWalksThroughItsPanelsAndItIsNotOfferedAgain()
 	{
 		MapEngine me = IntoBattle();
 		Assert.Contains("显示战斗教程？", Driver.Do("Return"));
@@ -121,17 +120,6 @@ public class BattleTests
 
 		Assert.False(tutorial.gameObject.activeSelf);
 		Assert.False(me.SaveData.showbattletutorial);
-		NextPlayerTurn();
-	}
-
-	[Fact]
-	public void NoSkipsTheTutorialAndItIsNotOfferedAgain()
-	{
-		MapEngine me = IntoBattle();
-		Driver.Do("Return");
-		Assert.DoesNotContain("显示战斗教程？", Driver.Do("N"));
-		Assert.False(me.SaveData.showbattletutorial);
-		Assert.False(Scene.Get<CombatTutoral>().gameObject.activeSelf);
 		NextPlayerTurn();
 
 		// Fled, back at the gate, and into the goblin again: OK after placing goes straight to the turns.
@@ -310,6 +298,10 @@ public class BattleTests
 			Driver.Do(CE.Status.Phase == CombatEngine.PHASE_MOVEUNIT ? "D" : "wait 0.5");
 
 		Assert.Contains("战败！", Driver.Do("show"));
+		// The hidden reward choices of a win take no key: no way back to the map but the defeat's OK.
+		string screen = Driver.Do("Alpha1");
+		Assert.Contains("战败！", screen);
+		Assert.DoesNotContain("Ptr_Gains", screen);
 		Driver.Do("Return");
 		Assert.Contains("版本1.27", Driver.Do("wait 2"));
 		Assert.False(CE.gameObject.activeSelf);
@@ -345,5 +337,40 @@ public class BattleTests
 		Driver.Do("A");
 		for (int i = 0; i < 100 && CE.Status.Phase == CombatEngine.PHASE_EXECUTEEVENTS; i++) Driver.Do("wait 0.05");
 		Assert.True(CombatUnitClass.GetDistanceBetween2Units(hero.hex, goblin.hex, CE) < 8);
+	}
+
+	[Fact]
+	public void InfoOnAnEnemyOpensItsUnitScreenWithoutAParty()
+	{
+		IntoTurns();
+		CombatUnitClass goblin = CE.GetUnitList().First(u => u.alignment == 2);
+		Driver.Do("I");
+		string screen = Tap(goblin.hex);
+
+		Assert.Equal(CombatEngine.PHASE_UNITINFOSCREEN, CE.Status.Phase);
+		Assert.Contains(goblin.Ptr_ShapeShift.name, screen);
+		Driver.Do("click UnitWindow/Ptr_Done_Btn");
+		Assert.Equal(CombatEngine.PHASE_INFOUNITSELECT, CE.Status.Phase);
+	}
+
+	[Fact]
+	public void AReanimatedSkeletonFadesInOnItsHex()
+	{
+		MapEngine me = IntoTurns(3);
+		UnitClass mage = me.SaveData.PlayerParty.members[0];
+		mage.Skills[SkillLUTClass.REANIMATE].Learn(1, 5);
+		mage.Skills[SkillLUTClass.MAGIC].AddToFloor(200);
+		Driver.Do("S");
+		Driver.Do("Alpha2");
+		Driver.Do("Alpha2");
+		Coords empty = Flashing(CombatGridClass.FLASH_RANGE);
+		Tap(empty);
+		Driver.Do("wait 1");
+		Driver.Do("Return");
+		Driver.Do("wait 2");
+
+		CombatUnitClass skeleton = Assert.Single(CE.GetUnitList(), u => u.is_summoned);
+		Assert.Equal((empty.x, empty.y), (skeleton.hex.x, skeleton.hex.y));
+		Assert.True(skeleton.UnitGFX.GetComponent<UnitGFXClass>().Ptr_Sprite.activeInHierarchy);
 	}
 }

@@ -10,11 +10,11 @@ public static class Driver
 	public static string DataPath;
 
 	/// <summary>A fresh start: empty data folder, new scene, first frame (the main menu).</summary>
-	public static void Start(int seed = 1)
+	public static void Start()
 	{
 		DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
-		UnityEngine.Random.InitState(seed);
+		UnityEngine.Random.InitState(1);
 		Program.Start();
 		Assert.Empty(UnityEngine.StandIn.Errors);
 	}
@@ -22,9 +22,9 @@ public static class Driver
 	/// <summary>A new game with the first class (or the one that many classes on: 3 is the mage), the default name and
 	/// medium difficulty, its intro skipped and the king's dialogs read: the party (hero and captain) stands at the
 	/// gate of the first town, map 1.</summary>
-	public static MapEngine NewGame(int seed = 1, int heroClass = 0)
+	public static MapEngine NewGame(int heroClass = 0)
 	{
-		Start(seed);
+		Start();
 		Do("N");
 		for (int i = 0; i < heroClass; i++) Do("D");
 		foreach (string input in new[] { "click ClassSelectWindow/Ptr_Done", "Return", "Return", "wait 1", "click MapEngine/Ptr_SkipBtn" })

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The later game: the castle of map 4, Chaos Mountain (map 5), the last battles and the ending.</summary>
+/// <summary>The later game: the castle of map 4, Chaos Mountain (map 5) and King John's last battle.</summary>
 public class EndgameTests
 {
 	static CombatEngine CE { get { return Scene.Get<CombatEngine>(); } }
@@ -48,22 +48,6 @@ public class EndgameTests
 		Assert.Contains("罗纳德会解决你的", ReadAll(me));
 		Assert.True(me.FindItemOnPlayer(5, false, false));
 		Assert.Null(me.FindPartyByUniqueID(300, -1));
-	}
-
-	[Fact]
-	public void TheTownGateListScrollsByKeysToALaterTown()
-	{
-		MapEngine me = Driver.NewGame();
-		me.SaveData.PlayerParty.members[1].IncreaseOrLearnSkill(SkillLUTClass.TOWN_GATE, 10000);
-		foreach (int map in new[] { 2, 3, 4, 5 }) me.LoadMap(map, true, false, 1, 1);
-		foreach (string input in new[] { "click PlayerUnitPanelClass/队员 -1", "S", "DownArrow", "U", "DownArrow", "DownArrow" })
-			Driver.Do(input);
-		// The list shows three towns at a time; the third key scrolls it on to the castle.
-		Assert.Contains("Greystone Castle", Driver.Do("DownArrow"));
-		Driver.Do("U");
-		Driver.Do("wait 3");
-		Assert.Equal(4, me.SaveData.currentmap);
-		Assert.Equal(me.SaveData.Maps[4].town_x, me.SaveData.PlayerParty.GetMapPos().x);
 	}
 
 	[Fact]

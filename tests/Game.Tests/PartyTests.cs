@@ -143,6 +143,7 @@ public class PartyTests
 	{
 		MapEngine me = Driver.NewGame();
 		UnitClass captain = me.SaveData.PlayerParty.members[1];
+		foreach (int map in new[] { 2, 3, 4, 5 }) me.LoadMap(map, true, false, 1, 1);
 		Driver.Do("click PlayerUnitPanelClass/队员 -1");
 		Assert.Contains("治疗", Driver.Do("S"));
 		int magic = captain.Skills[3].GetCurrent();
@@ -161,12 +162,14 @@ public class PartyTests
 		Driver.Do("DownArrow");
 		magic = captain.Skills[3].GetCurrent();
 		Assert.Contains("Steepleton", Driver.Do("U"));
-		Coords start = me.SaveData.PlayerParty.GetMapPos();
-		Driver.Do("Alpha1");
+		// The list shows three towns at a time; the third key scrolls it on to the castle.
+		Driver.Do("DownArrow");
+		Driver.Do("DownArrow");
+		Assert.Contains("Greystone Castle", Driver.Do("DownArrow"));
+		Driver.Do("U");
 		Driver.Do("wait 3");
-		Assert.Equal(1, me.SaveData.currentmap);
-		Assert.Equal(me.SaveData.Maps[1].town_x, me.SaveData.PlayerParty.GetMapPos().x);
-		Assert.NotEqual(start.y, me.SaveData.PlayerParty.GetMapPos().y);
+		Assert.Equal(4, me.SaveData.currentmap);
+		Assert.Equal(me.SaveData.Maps[4].town_x, me.SaveData.PlayerParty.GetMapPos().x);
 		Assert.True(captain.Skills[3].GetCurrent() < magic);
 	}
 
@@ -201,15 +204,8 @@ public class PartyTests
 	[Fact]
 	public void InBattleTheRevivePotionAsksForAFallenUnitAndItsListCancelsBackToTheTurn()
 	{
-		MapEngine me = Driver.NewGame();
+		MapEngine me = BattleTests.IntoTurns();
 		CombatEngine ce = Scene.Get<CombatEngine>();
-		// Goblins wait a few steps south of the gate.
-		for (int i = 0; i < 5; i++) { Driver.Do("DownArrow"); Driver.Do("wait 0.5"); }
-		for (int i = 0; i < 6 && ce.Status.Phase != 1; i++) Driver.Do("wait 0.5");
-		Driver.Do("Return");
-		Driver.Do("N");
-		for (int i = 0; i < 100 && !(ce.Status.Phase == 5 && ce.GetCurrentMovingUnit().alignment == 0); i++) Driver.Do("wait 0.5");
-
 		Driver.Do("B");
 		Driver.Do("Alpha3");
 		// Nobody has fallen: the list is empty.

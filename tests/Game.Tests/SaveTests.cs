@@ -28,16 +28,53 @@ public class SaveTests
 		return (me.SaveData.currentmap, p.x, p.y);
 	}
 
+	/// <summary>Every field under o, public or not, serialized or not, as path=value lines; a Unity object by its name and
+	/// whether it is shown.</summary>
+	static void Describe(object o, string path, List<string> lines, HashSet<object> seen)
+	{
+		Type t = o?.GetType();
+		if (o == null || t.IsPrimitive || t.IsEnum || o is string) { lines.Add(path + "=" + (o ?? "null")); return; }
+		if (o is UnityEngine.Object u) { lines.Add(path + "=" + u.name + (u is GameObject g && g.activeSelf ? " shown" : "")); return; }
+		if (!t.IsValueType && !seen.Add(o)) { lines.Add(path + "=seen"); return; }
+		if (o is IEnumerable e)
+		{
+			int i = 0;
+			foreach (object x in e) Describe(x, path + "[" + i++ + "]", lines, seen);
+			lines.Add(path + ".Count=" + i);
+			return;
+		}
+		for (; t != typeof(object); t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				Describe(f.GetValue(o), path + "." + f.Name, lines, seen);
+	}
+
+	/// <summary>The whole save data as lines, but for the animation clocks, which run on with the frames.</summary>
+	static List<string> Describe(MapEngine me)
+	{
+		var lines = new List<string>();
+		Describe(me.SaveData, "SaveData", lines, new HashSet<object>(ReferenceEqualityComparer.Instance));
+		lines.RemoveAll(l => l.Contains("Timer="));
+		return lines;
+	}
+
 	[Fact]
 	public void SavedFromTheSettingsTheGameGoesOnFromThereWhenLoadedFromTheSettingsOrTheMainMenu()
 	{
 		MapEngine me = Driver.NewGame();
+		// Off their defaults: gold, a finished quest, a locked shop, a hurt hero, a step from the arrival tile.
+		me.SaveData.Gold.Give(1234, 0);
+		me.SaveData.Quests.Table[1].completed = true;
+		me.SaveData.Shops.ShopList[4].doorislocked = true;
+		me.SaveData.PlayerParty.members[0].Damage(0, 0, 3, true, false, false);
+		Driver.Do("RightArrow");
+		Driver.Do("wait 1");
 		var saved = At(me);
 		OpenSettings();
 		Driver.Do("click SettingsWindow/Ptr_SaveBtn");
 		Assert.Contains("Save 1", Driver.Do("click SaveWindowClass/Slot1"));
 		Driver.Do("Backspace");
 		Driver.Do("A");
+		List<string> fields = Describe(me);
 		Driver.Do("Return");
 		string screen = Driver.Do("wait 0.1");
 		Assert.Contains("保存成功", screen);
@@ -46,8 +83,9 @@ public class SaveTests
 		Assert.Equal(127, BitConverter.ToInt32(file, 0));
 
 		// Saves window, settings, unit window: back on the map, which goes on (north to map 6).
-		foreach (string key in new[] { "Escape", "Escape", "Escape", "UpArrow", "wait 1" }) Driver.Do(key);
+		foreach (string key in new[] { "Escape", "Escape", "Escape", "LeftArrow", "wait 1", "UpArrow", "wait 1" }) Driver.Do(key);
 		Assert.Equal(6, me.SaveData.currentmap);
+		me.SaveData.PlayerParty.members[0].name = "Other";
 
 		OpenSettings();
 		Driver.Do("L");
@@ -55,6 +93,10 @@ public class SaveTests
 		Driver.Do("Alpha1");
 		WaitForMap(me);
 		Assert.Equal(saved, At(me));
+		// Every field of the save data comes back, and the map graphics with it.
+		List<string> loaded = Describe(me);
+		for (int i = 0; i < Math.Min(fields.Count, loaded.Count); i++) Assert.Equal(fields[i], loaded[i]);
+		Assert.Equal(fields.Count, loaded.Count);
 		Driver.Do("RightArrow");
 		Driver.Do("wait 1");
 		Assert.NotEqual(saved, At(me));
@@ -91,64 +133,5 @@ public class SaveTests
 		Assert.Contains("载入失败！Incompatable Save File Versions: v126 VS v127", Driver.Do("wait 0.1"));
 		Assert.Equal(at, At(me));
 		Assert.True(me.SaveData.PlayerParty.Ptr_MapGraphic.activeSelf);
-	}
-
-	/// <summary>Every field under o, public or not, serialized or not, as path=value lines; a Unity object by its name and
-	/// whether it is shown.</summary>
-	static void Describe(object o, string path, List<string> lines, HashSet<object> seen)
-	{
-		Type t = o?.GetType();
-		if (o == null || t.IsPrimitive || t.IsEnum || o is string) { lines.Add(path + "=" + (o ?? "null")); return; }
-		if (o is UnityEngine.Object u) { lines.Add(path + "=" + u.name + (u is GameObject g && g.activeSelf ? " shown" : "")); return; }
-		if (!t.IsValueType && !seen.Add(o)) { lines.Add(path + "=seen"); return; }
-		if (o is IEnumerable e)
-		{
-			int i = 0;
-			foreach (object x in e) Describe(x, path + "[" + i++ + "]", lines, seen);
-			lines.Add(path + ".Count=" + i);
-			return;
-		}
-		for (; t != typeof(object); t = t.BaseType)
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				Describe(f.GetValue(o), path + "." + f.Name, lines, seen);
-	}
-
-	/// <summary>The whole save data as lines, but for the animation clocks, which run on with the frames.</summary>
-	static List<string> Describe(MapEngine me)
-	{
-		var lines = new List<string>();
-		Describe(me.SaveData, "SaveData", lines, new HashSet<object>(ReferenceEqualityComparer.Instance));
-		lines.RemoveAll(l => l.Contains("Timer="));
-		return lines;
-	}
-
-	[Fact]
-	public void ALoadGivesBackEveryFieldOfTheSaveDataAndItsMapGraphics()
-	{
-		MapEngine me = Driver.NewGame();
-		// Off their defaults: gold, a finished quest, a locked shop, a hurt hero, a step from the arrival tile.
-		me.SaveData.Gold.Give(1234, 0);
-		me.SaveData.Quests.Table[1].completed = true;
-		me.SaveData.Shops.ShopList[4].doorislocked = true;
-		me.SaveData.PlayerParty.members[0].Damage(0, 0, 3, true, false, false);
-		Driver.Do("RightArrow");
-		Driver.Do("wait 1");
-		OpenSettings();
-		Driver.Do("S");
-		Driver.Do("Alpha1");
-		List<string> saved = Describe(me);
-		Driver.Do("Return");
-
-		// Elsewhere (map 6, another hero) when the slot is loaded.
-		foreach (string key in new[] { "Escape", "Escape", "Escape", "UpArrow", "wait 1" }) Driver.Do(key);
-		me.SaveData.PlayerParty.members[0].name = "Other";
-		OpenSettings();
-		Driver.Do("L");
-		Driver.Do("Alpha1");
-		WaitForMap(me);
-
-		List<string> loaded = Describe(me);
-		for (int i = 0; i < Math.Min(saved.Count, loaded.Count); i++) Assert.Equal(saved[i], loaded[i]);
-		Assert.Equal(saved.Count, loaded.Count);
 	}
 }

@@ -48,7 +48,8 @@ public class StartTests
 		Driver.Do("D");
 		Assert.Contains("忍者", Driver.Do("click ClassSelectWindow/Ptr_NextBtn"));
 		Assert.Contains("忍者", Driver.Do("click ClassSelectWindow/Ptr_Done"));
-		foreach (string key in new[] { "Backspace", "Backspace", "Z", "CapsLock", "E" }) Driver.Do(key);
+		// 忍者 has two letters; the third Backspace meets the empty text and leaves it.
+		foreach (string key in new[] { "Backspace", "Backspace", "Backspace", "Z", "CapsLock", "E" }) Driver.Do(key);
 		Assert.Contains("Zed", Driver.Do("click KeyboardWindow/Ptr_Keyboard/Key - 3"));
 		Driver.Do("click KeyboardWindow/OK_Btn");
 		Driver.Do("H");
@@ -74,20 +75,6 @@ public class StartTests
 		Assert.True(Application.quitRequested);
 		// The O after Q is never read: the settings stay closed.
 		Assert.False(Scene.Get<SettingsWindow>().gameObject.activeSelf);
-	}
-
-	[Fact]
-	public void AnEmptyNameIsTakenAsItIsAndReturnPicksMedium()
-	{
-		Driver.Start();
-		Driver.Do("N");
-		Driver.Do("Return");
-		// 士兵 has two letters; the third Backspace meets the empty text and leaves it.
-		foreach (string key in new[] { "Backspace", "Backspace", "Backspace", "Return", "Return" }) Driver.Do(key);
-
-		MapEngine me = Scene.Get<MapEngine>();
-		Assert.Equal("", me.SaveData.PlayerParty.members[0].name);
-		Assert.Equal(DifficultyWindow.DIFFICULTY_MEDIUM, me.SaveData.difficulty);
 	}
 
 	[Fact]

@@ -85,20 +85,6 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void AnEventTileFiresOnce()
-	{
-		// The castle's start tile ran the knight's scene (gold, goblins) when the game entered it.
-		MapEngine me = Driver.NewGame();
-		Walk(me, "UpArrow", 1);
-		At(me, 6, 12, 1);
-		Walk(me, "RightArrow", 1);
-		At(me, 6, 13, 1);
-		Assert.False(me.ThereAreEvents());
-		Assert.False(me.Window_Dialog.activeSelf);
-		Assert.Equal(500, me.SaveData.Gold.Count());
-	}
-
-	[Fact]
 	public void TalkingToAnNpcAndReadingASignShowTheirTextWhileOpen()
 	{
 		MapEngine me = Driver.NewGame();
@@ -150,13 +136,20 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void TheTownGateLoadsTheCastleAtItsArrivalTile()
+	public void TheTownGateLoadsTheCastleAtItsArrivalTileWhoseEventFiresOnce()
 	{
 		MapEngine me = Driver.NewGame();
 		Walk(me, "UpArrow", 1);
 		At(me, 6, 12, 1);
 		Assert.True(me.Window_Map.activeSelf);
 		Assert.NotNull(me.FindPartyByUniqueID(100, -1));
+
+		// The arrival tile ran the knight's scene (gold, goblins) when the game entered it: no second time.
+		Walk(me, "RightArrow", 1);
+		At(me, 6, 13, 1);
+		Assert.False(me.ThereAreEvents());
+		Assert.False(me.Window_Dialog.activeSelf);
+		Assert.Equal(500, me.SaveData.Gold.Count());
 	}
 
 	[Fact]
