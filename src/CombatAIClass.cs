@@ -168,8 +168,8 @@ public class CombatAIClass
 	}
 
 	/// <summary>
-	/// The reachable hex with the fewest steps (around objects) to the nearest enemy, or null when
-	/// none is nearer than where the unit stands. movehexes[0] is the unit's own hex.
+	/// The reachable hex with the fewest steps (around objects and units) to the nearest enemy it can
+	/// reach, or null when none is nearer than where the unit stands. movehexes[0] is the unit's own hex.
 	/// </summary>
 	private CombatMoveClass GetApproachMove(CombatUnitClass Ptr_U, List<Coords> movehexes)
 	{
@@ -182,8 +182,9 @@ public class CombatAIClass
 			}
 		}
 
-		// Steps are counted breadth first around objects (units do not block): FindHexesForRange
-		// walks the grid in row order, so the steps it gives far out can be more than the shortest.
+		// Steps are counted breadth first around objects and the other units, so that a side step
+		// counts when the straight line is blocked: FindHexesForRange walks the grid in row order,
+		// so the steps it gives far out can be more than the shortest.
 		Queue<Coords> open = new Queue<Coords>();
 		foreach(CombatUnitClass enemy in Ptr_CombatEngine.GetUnitList()){
 			if (enemy.alignment == Ptr_U.alignment) continue;
@@ -195,6 +196,8 @@ public class CombatAIClass
 			Coords h = open.Dequeue();
 			foreach(Coords c in Grid.Hexes[h.y, h.x].AdjHexes){
 				if (!Grid.CanPutUnitOnHex(c.x, c.y) || steps[c.y, c.x] <= steps[h.y, h.x] + 1) continue;
+				CombatUnitClass other = Ptr_CombatEngine.GetUnitPtrInHex(c.x, c.y);
+				if (other != null && other != Ptr_U) continue;
 				steps[c.y, c.x] = steps[h.y, h.x] + 1;
 				open.Enqueue(c);
 			}

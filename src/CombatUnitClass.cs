@@ -2464,8 +2464,8 @@ public class CombatUnitClass
 		
 		// Critical damage uses 150% base damage and ignores item defense; normal damage uses both
 		// defenses.
-		int damage = SkillClass.CalcSkillEffect(aa*150/100, akb, AddDefendingBonus(df));
-		int damage2 = SkillClass.CalcSkillEffect(aa, akb, AddDefendingBonus(df+dfb));
+		int damage = SkillClass.CalcSkillEffect(aa*150/100, akb, defender.AddDefendingBonus(df));
+		int damage2 = SkillClass.CalcSkillEffect(aa, akb, defender.AddDefendingBonus(df+dfb));
 		
 		//if a critical hit
 		int damagefin = 0;

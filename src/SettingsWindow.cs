@@ -229,7 +229,7 @@ public class SettingsWindow : MonoBehaviour
 
 	public void LoadGame()
 	{
-		if (Ptr_LoadBtn.GetComponent<Button>().enabled)
+		if (Ptr_LoadBtn.activeSelf && Ptr_LoadBtn.GetComponent<Button>().enabled)
 		{
 			Ptr_MapEngineObj.GetComponent<MapEngine>().Sound.Play(12);
 			Ptr_MapEngineObj.GetComponent<MapEngine>().Window_Saves.GetComponent<SaveWindowClass>().Load(false, CloseSaveWindow);
@@ -238,7 +238,7 @@ public class SettingsWindow : MonoBehaviour
 
 	public void SaveGame()
 	{
-		if (Ptr_SaveBtn.GetComponent<Button>().enabled)
+		if (Ptr_SaveBtn.activeSelf && Ptr_SaveBtn.GetComponent<Button>().enabled)
 		{
 			Ptr_MapEngineObj.GetComponent<MapEngine>().Sound.Play(12);
 			Ptr_MapEngineObj.GetComponent<MapEngine>().Window_Saves.GetComponent<SaveWindowClass>().Load(true, CloseSaveWindow);

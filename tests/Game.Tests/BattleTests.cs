@@ -177,6 +177,14 @@ public class BattleTests
 		NextPlayerTurn();
 		Driver.Do("D");
 		Assert.True(m.isdefending);
+		// The same sure hit does less damage on the defending unit (given some defence to raise).
+		m.Ptr_ShapeShift.Skills[SkillLUTClass.DEFENSE].AddToFloor(200);
+		int hand = scout.Ptr_ShapeShift.CanAttackWithHand(0) ? 0 : 1;
+		System.Func<int> hit = () => scout.AttackWithHand(false, 100, true, false, hand, 1, scout.hex, scout, m, me.SkillLUT, me.UnitTemplates, CE, new CombatUnitClass.AttackBonusClass { alwayshits = true }).damage;
+		int defending = hit();
+		m.isdefending = false;
+		Assert.True(defending < hit());
+		m.isdefending = true;
 
 		// A spell: the list, its first spell, a hex in range, OK; its magic is spent.
 		NextPlayerTurn();
@@ -325,7 +333,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void AutoWalksAUnitWithNoTargetInReachTowardTheEnemyAcrossTheField()
+	public void AutoWalksAUnitWithNoTargetInReachTowardTheEnemyAcrossTheFieldAndAroundAnAlly()
 	{
 		// Far apart on an open field (a place where the old step count left both sides defending).
 		IntoTurns();
@@ -337,6 +345,17 @@ public class BattleTests
 		Driver.Do("A");
 		for (int i = 0; i < 100 && CE.Status.Phase == CombatEngine.PHASE_EXECUTEEVENTS; i++) Driver.Do("wait 0.05");
 		Assert.True(CombatUnitClass.GetDistanceBetween2Units(hero.hex, goblin.hex, CE) < 8);
+
+		// The next unit (one step a turn) stands right behind an ally on the straight line to the enemy: it steps aside.
+		NextPlayerTurn();
+		CombatUnitClass unit = CE.GetCurrentMovingUnit();
+		goblin.SetOnHex(7, 2, Grid);
+		CE.GetUnitList().First(u => u.alignment == 0 && u != unit).SetOnHex(7, 9, Grid);
+		unit.SetOnHex(7, 10, Grid);
+		Driver.Do("A");
+		for (int i = 0; i < 100 && CE.Status.Phase == CombatEngine.PHASE_EXECUTEEVENTS; i++) Driver.Do("wait 0.05");
+		Assert.False(unit.isdefending);
+		Assert.NotEqual((7, 10), (unit.hex.x, unit.hex.y));
 	}
 
 	[Fact]

@@ -21,6 +21,10 @@ public class StartTests
 	{
 		Driver.Start();
 		Driver.Do("O");
+		// Save and Load are hidden here, and their keys do nothing.
+		Driver.Do("S");
+		Driver.Do("L");
+		Assert.False(Scene.Get<MapEngine>().Window_Saves.activeSelf);
 		Driver.Do("click SettingsWindow/MusicUp");
 		Driver.Do("click SettingsWindow/SpeedDown");
 		Assert.Contains("显示FPS开启！", Driver.Do("click SettingsWindow/Ptr_FPSBtn"));
