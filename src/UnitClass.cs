@@ -914,10 +914,10 @@ public class UnitClass
 		return cost * fee / 100;
 	}
 
-	/// Lost health, harmful effects and, for the dead, raising them; 0 when nothing to heal.
+	/// Lost health (at least 1 when any is lost), harmful effects and, for the dead, raising them; 0 when nothing to heal.
 	public int GetCostToHealHealth()
 	{
-		int cost = Skills[SkillLUTClass.HEALTH].GetDamage() * level / 10;
+		int cost = GetCostToHeal( Skills[SkillLUTClass.HEALTH].GetDamage() );
 		if( Effects.HasEffect( EffectsClass.TYPE_POISON ) || Effects.HasEffect( EffectsClass.TYPE_CURSE )
 			|| Effects.HasEffect( EffectsClass.TYPE_PARALYZE ) || Effects.HasEffect( EffectsClass.TYPE_SLOW )
 			|| Effects.HasEffect( EffectsClass.TYPE_SHAKEN ) || Effects.HasEffect( EffectsClass.TYPE_BURN ) )
@@ -933,6 +933,17 @@ public class UnitClass
 
 	public int GetCostToHealMagic()
 	{
-		return Skills[SkillLUTClass.MAGIC].GetDamage() * level / 10;
+		return GetCostToHeal( Skills[SkillLUTClass.MAGIC].GetDamage() );
+	}
+
+	/// A tenth of the loss per level, and 1 for a loss that rounds down to nothing.
+	private int GetCostToHeal( int damage )
+	{
+		int cost = damage * level / 10;
+		if( cost < 1 && damage > 0 )
+		{
+			cost = 1;
+		}
+		return cost;
 	}
 }

@@ -147,8 +147,9 @@ public class TownTests
 	{
 		MapEngine me = Driver.NewGame();
 		UnitClass hero = me.SaveData.PlayerParty.members[0], captain = me.SaveData.PlayerParty.members[1];
-		hero.Damage(SkillLUTClass.HEALTH, 0, 10, false, false, false);
-		hero.Damage(SkillLUTClass.MAGIC, 0, 10, false, false, false);
+		// Small losses, under a tenth per level: still a price to heal them.
+		hero.Damage(SkillLUTClass.HEALTH, 0, 3, false, false, false);
+		hero.Damage(SkillLUTClass.MAGIC, 0, 3, false, false, false);
 		captain.Damage(SkillLUTClass.HEALTH, 0, 0, false, true, false);
 		int heal = hero.GetCostToHealHealth(), magic = hero.GetCostToHealMagic(), revive = captain.GetCostToHealHealth();
 		Assert.True(heal > 0 && magic > 0 && revive > 100 * captain.level);
