@@ -288,6 +288,8 @@ public class EquipWindow : MonoBehaviour
 		// Shows this window before hiding the info window, so one of them is always visible.
 		Ptr_MapEngineObj.GetComponent<MapEngine>().SetWindowEnabled( Ptr_MapEngineObj.GetComponent<MapEngine>().Window_Equip, true, true );
 		Ptr_MapEngineObj.GetComponent<MapEngine>().SetWindowEnabled( Ptr_MapEngineObj.GetComponent<MapEngine>().Window_ItemInfo, false, false );
+		// The item may have been dropped there.
+		Refresh();
 	}
 	//========================================================================
 	// public

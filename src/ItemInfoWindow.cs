@@ -208,12 +208,14 @@ public class ItemInfoWindow : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Removes the item set at Load, not Ptr_I, then refreshes the item list before closing.
+	/// Removes the item set at Load, not Ptr_I, then refreshes the item list, if it was opened from
+	/// one, before closing.
 	/// </summary>
 	public void DropYes(ItemSlotClass Ptr_I, int num)
 	{
 		Ptr_MapEngineObj.GetComponent<MapEngine>().Sound.Play(12);
 		Ptr_MapEngineObj.GetComponent<MapEngine>().SaveData.Backpack.RemoveItem(Ptr_Item, num);
+		if(Ptr_ItemsWindow != null)
 		Ptr_ItemsWindow.RefreshButtons();
 		Ptr_MapEngineObj.GetComponent<MapEngine>().SetWindowEnabled(Ptr_MapEngineObj.GetComponent<MapEngine>().Window_ItemConfirm, false,false);
 		Ptr_MapEngineObj.GetComponent<MapEngine>().SetWindowEnabled(Ptr_MapEngineObj.GetComponent<MapEngine>().Window_ItemInfo, true,true);

@@ -58,7 +58,7 @@ public class PartyTests
 	static string Items(MapEngine me) { return string.Join(",", me.SaveData.Backpack.itemlist.Select(s => s.item.name + "x" + s.number)); }
 
 	[Fact]
-	public void TheHelmetTakenOffAndPutOnAgainChangesTheDefenceAndSpeedPenaltyShown()
+	public void TheHelmetTakenOffPutOnAgainAndDroppedFromItsInfoChangesTheSlotDefenceAndSpeedPenaltyShown()
 	{
 		MapEngine me = Driver.NewGame();
 		UnitClass captain = OpenCaptainsEquipment(me);
@@ -81,6 +81,15 @@ public class PartyTests
 		Assert.DoesNotContain(helmet, Items(me));
 		Assert.Equal(defence, ew.Ptr_Defense.GetComponent<Text>().text);
 		Assert.Equal(penalty, ew.Ptr_SpeedPenalty.GetComponent<Text>().text);
+
+		// Dropped from its item info: back on this screen, which shows the slot empty.
+		Driver.Do("click EquipWindow/Ptr_Head/Info");
+		Driver.Do("click ItemInfoWindow/Drop");
+		Driver.Do("Return");
+		Assert.True(captain.Head.IsEmpty());
+		Assert.True(me.Window_Equip.activeSelf);
+		Assert.DoesNotContain(helmet, Driver.Do("show"));
+		Assert.NotEqual(defence, ew.Ptr_Defense.GetComponent<Text>().text);
 		Driver.Do("click EquipWindow/Done_Btn");
 		Assert.True(me.Window_Unit.activeSelf);
 	}
