@@ -560,13 +560,15 @@ public class MapEngine : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The done callback of a unit window opened over the map.
+	/// The done callback of a unit window opened over the map; the next member ready to level
+	/// then gets its level-up.
 	/// </summary>
 	public void CloseUnitWindow()
 	{
 		// The whole map screen comes back: the save window opened from the unit window's settings
 		// has switched the screen since (OpenWindow 3, then 2).
 		OpenWindow(WINDOW_MAP);
+		LevelupNextPlayerUnit();
 	}
 
 	public void CloseBackPack()
@@ -729,12 +731,24 @@ public class MapEngine : MonoBehaviour
 	/// </summary>
 	public void GivePlayerPartyExp(int exp)
 	{
+		SaveData.PlayerParty.GiveExp(exp);
+		LevelupNextPlayerUnit();
+	}
+
+	/// <summary>
+	/// Queues the level-up of the first living member ready to level, one at a time as in battle:
+	/// closing its unit window (CloseUnitWindow) queues the next, until none is left to level.
+	/// </summary>
+	private void LevelupNextPlayerUnit()
+	{
 		PartyClass party = SaveData.PlayerParty;
-		party.GiveExp(exp);
 		for (int i = 0; i < party.members.Count; i++)
 		{
 			if (party.members[i].IsFlagOn(GlobalHelp.UNIT_FLAG_ALIVE) && party.members[i].IsReadyToLevel())
+			{
 				GetES().LevelupPlayerUnit(i, SkillLUT);
+				return;
+			}
 		}
 	}
 

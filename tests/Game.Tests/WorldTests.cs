@@ -153,7 +153,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void LucysQuestIsGivenInHerTalkAndTheBookFromTheChestCompletesIt()
+	public void LucysQuestIsGivenInHerTalkAndTheBookFromTheChestCompletesItLevellingThePartyOneWindowAtATime()
 	{
 		MapEngine me = Driver.NewGame();
 		Walk(me, "RightArrow", 30);
@@ -182,7 +182,27 @@ public class WorldTests
 		Assert.Contains("亡灵之书！能给我吗?", Driver.Do("wait 0.5"));
 		Assert.False(me.SaveData.Quests.Table[5].completed);
 		Assert.Contains("终于！", Driver.Do("click DialogWindow/Ptr_YesNoBG/Yes"));
-		for (int i = 0; i < 6 && (me.ThereAreEvents() || me.Window_Dialog.activeSelf); i++) Next();
+		// The reward levels the members up one unit window at a time, each waiting for a skill to be picked, until none
+		// is ready; then the map goes on.
+		UnitWindow uw = me.Window_Unit.GetComponent<UnitWindow>();
+		int windows = 0;
+		for (int i = 0; i < 60 && (me.ThereAreEvents() || me.Window_Dialog.activeSelf || me.Window_Unit.activeSelf); i++)
+		{
+			if (!me.Window_Unit.activeSelf) { Next(); continue; }
+			UnitClass unit = uw.GetUnitPtr();
+			int level = unit.level;
+			Driver.Do("Return");
+			Driver.Do("wait 1");
+			Assert.Same(unit, uw.GetUnitPtr());
+			Assert.Equal(level, unit.level);
+			Driver.Do("click UnitWindow/Ptr_Background/Ptr_SkillSlots/技能槽 -0/Ptr_Plus_Btn");
+			Driver.Do("Return");
+			windows++;
+		}
+		Assert.True(windows > 2);
+		Assert.All(me.SaveData.PlayerParty.members, m => Assert.False(m.IsReadyToLevel()));
+		Assert.True(me.Window_Map.activeSelf);
+		Assert.False(me.IsTheEnginePaused());
 		Assert.True(me.SaveData.Quests.Table[5].completed);
 		Assert.False(me.FindItemOnPlayer(2600, true, false));
 		Assert.True(me.SaveData.PlayerParty.members[0].experience > exp);
