@@ -50,7 +50,7 @@ public class BagClass {
             return;
 
         //if it's an unstackable item that needs to respect the cap...
-        if (capat99 && CountItemsOfSameType(item) > 99 - num){
+        if (capat99 && CountItemsOfSameType(item) > 99 - (num == 0 ? item.number : num)){
             return;
         }
 
