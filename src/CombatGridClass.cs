@@ -432,6 +432,9 @@ public class CombatGridClass : MonoBehaviour {
 	}
 
 	public void StartShakingGrid(float interval, float amount, float add) {
+		shakegridtimer = 0;
+		shakegridinterval = interval;
+		shakeoffset = 0;
 		shakecounter = 0;
 		shakethegrid = true;
 		continiousshake = true;
