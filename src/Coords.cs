@@ -22,10 +22,10 @@ public class Coords {
     }
 
     public void Clear() { //used to clear the values from a class.
-        // Clear sets 0, not the -1 unset marker, so a cleared Coords reads as position (0,0),
+        // Clear sets the -1 unset marker, not 0, so a cleared Coords does not read as position (0,0),
         // which is valid.
-        x = 0;
-        y = 0;
+        x = -1;
+        y = -1;
         r = 0;
     }
 }
