@@ -461,6 +461,7 @@ public partial class DialogWindow : MonoBehaviour
         }
 
         isopen = false;
+        istimed = false;
 
         // isopen is cleared before the close events are queued, so Update stops handling input at
         // once even though the hide happens later through the event queue.
