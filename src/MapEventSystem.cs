@@ -1045,6 +1045,11 @@ public class MapEventSystem : MonoBehaviour
 
           for( int p = 0;p < ev.parties.Count;p++ )
           {
+            if( ev.parties[p] == null )
+            {
+              continue;
+            }
+
             int nextx = ev.parties[p].location.next.x;
             int nexty = ev.parties[p].location.next.y;
             // Arrival is tested against the party's next step: the tile index times the tile size
