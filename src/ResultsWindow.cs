@@ -212,6 +212,7 @@ public class ResultsWindow : MonoBehaviour
 		// Ptr_GoldLost_Number is not activated here, so it shows only if its own active state is
 		// already on.
 		Ptr_GoldLost_Box.SetActive(true);
+		Ptr_FledBtn.SetActive(true);
 		Ptr_WhatHappened.GetComponent<Text>().text = "撤退！";
 		Ptr_GoldLost_Number.GetComponent<Text>().text = goldlost.ToString();
 	}
@@ -233,6 +234,7 @@ public class ResultsWindow : MonoBehaviour
 		Ptr_GoldLost_Box.SetActive(false);
 		Ptr_Options_Box.SetActive(false);
 		Ptr_DefeatOKBtn.SetActive(false);
+		Ptr_FledBtn.SetActive(false);
 		Ptr_Gains.SetActive(false);
 		Ptr_Text.SetActive(false);
 		Ptr_Item.SetActive(false);

@@ -32,10 +32,6 @@ public static class Scene
 		{ "ControlPadObj", typeof(ControlPadClass) }, { "Window_TownListWindow", typeof(TownWindow) },
 	};
 
-	/// <summary>Fields that name the object of a field declared before them: the fled box is the button that leaves
-	/// (the code shows and hides only the box, and Return takes the fled button whenever it is active).</summary>
-	static readonly Dictionary<string, string> SameObjectAs = new Dictionary<string, string> { { "ResultsWindow.Ptr_FledBtn", "Ptr_GoldLost_Box" } };
-
 	/// <summary>Fields named like a scene component that hold something else (a text).</summary>
 	static readonly string[] NotSceneObjects = { "Ptr_Dialog", "Ptr_Difficulty" };
 
@@ -242,8 +238,8 @@ public static class Scene
 			if (f.FieldType == typeof(GameObject))
 			{
 				GameObject go = SceneObjectFor(type, f.Name);
-				bool part = go == null && !SameObjectAs.ContainsKey(type.Name + "." + f.Name);
-				go = go ?? (part ? StandIn.NewBlank(f.Name, c.transform) : (GameObject)type.GetField(SameObjectAs[type.Name + "." + f.Name]).GetValue(c));
+				bool part = go == null;
+				go = go ?? StandIn.NewBlank(f.Name, c.transform);
 				f.SetValue(c, go);
 				if (!WireButton(c, f.Name, go) && part) parts.Add(f);
 			}
