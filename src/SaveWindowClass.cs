@@ -298,7 +298,8 @@ public class SaveWindowClass : MonoBehaviour
 
         try
         {
-            using (FileStream stream = new FileStream(SaveFileName, FileMode.Create, FileAccess.Write))
+            string TempFileName = SaveFileName + ".tmp";
+            using (FileStream stream = new FileStream(TempFileName, FileMode.Create, FileAccess.Write))
             {
                 string timestr = "" + System.DateTime.Now.ToString("MM/dd/yyyy") + " " + System.DateTime.Now.ToString("hh:mm:ss tt");
 
@@ -340,6 +341,15 @@ public class SaveWindowClass : MonoBehaviour
                 stream.Flush();
                 stream.Close();
                 stream.Dispose();
+            }
+
+            if (File.Exists(SaveFileName))
+            {
+                File.Replace(TempFileName, SaveFileName, null);
+            }
+            else
+            {
+                File.Move(TempFileName, SaveFileName);
             }
         }
         catch (System.Exception E)
