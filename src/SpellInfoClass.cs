@@ -52,6 +52,7 @@ public class SpellInfoClass
 		
 		type = TYPE_ITEM;		
 		item = i;
+		Ptr_Unit = Ptr_U;
 		
 		// Alchemy level adds to spell strength.
 		int spelllevel = item.item.skills[0].level;
