@@ -364,7 +364,7 @@ public class UnitWindow : MonoBehaviour
 
 		if (Input.GetKeyDown(KeyCode.R) == true)
 		{
-			if (Ptr_InfoObj.activeSelf == true && Ptr_InfoObj.GetComponent<Button>().enabled == true)
+			if (Ptr_InfoObj.activeSelf == true && Ptr_InfoObj.GetComponent<Button>().interactable == true)
 			{
 				RenameUnit();
 				return;

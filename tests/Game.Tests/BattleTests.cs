@@ -359,15 +359,18 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void InfoOnAnEnemyOpensItsUnitScreenWithoutAParty()
+	public void InfoOnAnEnemyOpensItsUnitScreenWithoutAPartyOrARename()
 	{
-		IntoTurns();
+		MapEngine me = IntoTurns();
 		CombatUnitClass goblin = CE.GetUnitList().First(u => u.alignment == 2);
 		Driver.Do("I");
 		string screen = Tap(goblin.hex);
 
 		Assert.Equal(CombatEngine.PHASE_UNITINFOSCREEN, CE.Status.Phase);
 		Assert.Contains(goblin.Ptr_ShapeShift.name, screen);
+		// R renames only the player's own units outside a battle.
+		Driver.Do("R");
+		Assert.False(me.Window_Keyboard.activeSelf);
 		Driver.Do("click UnitWindow/Ptr_Done_Btn");
 		Assert.Equal(CombatEngine.PHASE_INFOUNITSELECT, CE.Status.Phase);
 	}
