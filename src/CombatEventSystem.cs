@@ -1237,9 +1237,9 @@ public class CombatEventSystem
         List<CombatUnitClass> shapeshiftlist = new List<CombatUnitClass>();
         for (int i = 0; i < unitlist.Count; i++)
         {
-            if (!unitlist[i].Ptr_ShapeShift.IsFlagOn(UNIT_FLAGS.DEAD))
+            if (!unitlist[i].Ptr_ShapeShift.IsFlagOn(UNIT_FLAGS.ALIVE))
             {
-                deadcheck = true;//not all dead
+                deadcheck = true;//at least one dead
             }
             else
             {
@@ -1276,7 +1276,7 @@ public class CombatEventSystem
             Delete.truefalse = false;
             for (int i = 0; i < unitlist.Count; i++)
             {
-                if (!unitlist[i].Ptr_ShapeShift.IsFlagOn(UNIT_FLAGS.DEAD))
+                if (!unitlist[i].Ptr_ShapeShift.IsFlagOn(UNIT_FLAGS.ALIVE))
                 {
                     deadflash.objects.Add(unitlist[i].UnitGFX);
                     Delete.units.Add(unitlist[i]);

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Unit flag tested by CombatEventSystem. DEAD is the alive bit: a unit is dead when it is off.
+/// Unit flag tested by CombatEventSystem: a unit is dead when ALIVE is off.
 /// </summary>
 public static class UNIT_FLAGS
 {
-	public const int DEAD = UnitClass.FLAG_ALIVE;
+	public const int ALIVE = UnitClass.FLAG_ALIVE;
 }
