@@ -11,8 +11,8 @@ using UnityEngine.UI;
 
 public static class Scene
 {
-	/// <summary>Components of which the scene has one object each; every other component lives on copies
-	/// (prefabs) or on the blank object a field names.</summary>
+	/// <summary>Components the scene has no object of: they live only on copies (prefabs) or on the blank object a
+	/// field names; every other component has one scene object.</summary>
 	static readonly Type[] PrefabOnly = { typeof(UnitGFXClass), typeof(ItemsWindow), typeof(MapWindow), typeof(SkillSlot),
 		typeof(MercSlotClass), typeof(ShopEquipSlot), typeof(HexEffectClass), typeof(CastingAnimClass), typeof(DestroyGameObject),
 		typeof(SpriteButton), typeof(SpriteTextClass), typeof(GUIBoxClass), typeof(ItemDrag), typeof(ItemDrop), typeof(MapEffectClass) };
@@ -49,7 +49,7 @@ public static class Scene
 	/// <summary>How many blank objects the scene's object lists hold (tables of sprites and effects the code indexes).</summary>
 	static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>
 	{
-		{ "UnitObjLUT", 256 }, { "IconGFX", 33 }, { "SpecialEffects", 64 }, { "Ptr_Skills", 6 }, { "Ptr_Options", 2 },
+		{ "UnitObjLUT", 256 }, { "IconGFX", 33 }, { "SpecialEffects", 64 }, { "Ptr_Skills", ItemClass.MAX_SKILLS }, { "Ptr_Options", 2 },
 		{ "Ptr_Names", 5 }, { "Ptr_Times", 5 }, { "TileGFX", 6 }, { "ObjectGFX", 14 },
 	};
 

@@ -46,7 +46,7 @@ namespace UnityEngine
 		/// <summary>Unity's key name of a letter or digit key ("a", "1").</summary>
 		static string KeyName(KeyCode k)
 		{
-			if (k >= KeyCode.Alpha0 && k <= KeyCode.Alpha9) return ((int)(k - KeyCode.Alpha0)).ToString();
+			if (k >= KeyCode.Alpha0 && k <= KeyCode.Alpha9) return (k - KeyCode.Alpha0).ToString();
 			return k.ToString().ToLowerInvariant();
 		}
 	}

@@ -45,7 +45,7 @@ namespace UnityEngine
 			{
 				Component cc = c.CloneComponent(go);
 				map[c] = cc;
-				if (c is Transform t) go.transformRef = (Transform)cc;
+				if (cc is Transform t) go.transformRef = t;
 			}
 			go.transformRef.parent = parent;
 			go.transformRef.children = new List<Transform>();
