@@ -30,10 +30,10 @@ public static class GlobalHelp
 
 	// Side of the player a party stands on, as CombatEngine.DIRECTION_*
 	public const int DIR_NONE = -1;
-	public const int DIR_UP = 0;
-	public const int DIR_RIGHT = 1;
-	public const int DIR_DOWN = 2;
-	public const int DIR_LEFT = 3;
+	public const int DIR_UP = CombatEngine.DIRECTION_UP;
+	public const int DIR_RIGHT = CombatEngine.DIRECTION_RIGHT;
+	public const int DIR_DOWN = CombatEngine.DIRECTION_DOWN;
+	public const int DIR_LEFT = CombatEngine.DIRECTION_LEFT;
 
 	public const int UNIT_FLAG_ALIVE = UnitClass.FLAG_ALIVE;
 	public const int UNIT_FLAG_PLAYER = UnitClass.FLAG_ALLY;

@@ -67,7 +67,9 @@ public class ItemClass
 	public const int ICON_POTION_LEVELUP = 32;
 
 	// Skills that rings and the random bonuses of rare items can carry.
-	static readonly byte[] BONUS_SKILLS = { 1, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20 };
+	static readonly byte[] BONUS_SKILLS = { SkillLUTClass.HEALTH, SkillLUTClass.MAGIC, SkillLUTClass.SPEED, SkillLUTClass.STRENGTH, SkillLUTClass.AGILITY, SkillLUTClass.REFLEXES,
+		SkillLUTClass.AIM, SkillLUTClass.LUCK, SkillLUTClass.DEFENSE, SkillLUTClass.RESISTANCE, SkillLUTClass.SORCERY, SkillLUTClass.INVOCATION,
+		SkillLUTClass.WIZARDRY, SkillLUTClass.ALCHEMY, SkillLUTClass.LOCKS, SkillLUTClass.WEALTH, SkillLUTClass.WISDOM, SkillLUTClass.HEALTH_REGEN, SkillLUTClass.MAGIC_REGEN };
 
 	/// <summary>
 	/// One skill bonus: the skill id (SkillLUTClass) and the points added (or taken, when negative).

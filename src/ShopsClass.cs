@@ -183,8 +183,10 @@ public class ShopsClass
 
 	static void FillGoods(MapEngine ME, Shop s, int lvlmin, int lvlmax)
 	{
-		int[] weapons = { 3, 4, 5, 6, 10, 11, 13, 14, 16, 18, 19, 23, 26 };
-		int[] armor = { 7, 15, 17, 21, 24 };
+		int[] weapons = { ItemClass.WeaponType.SCEPTER, ItemClass.WeaponType.STAFF, ItemClass.WeaponType.SPEAR, ItemClass.WeaponType.SWORD,
+			ItemClass.WeaponType.GREATAXE, ItemClass.WeaponType.HAMMER, ItemClass.WeaponType.DAGGER, ItemClass.WeaponType.THROWING_KNIFE, ItemClass.WeaponType.AXE,
+			ItemClass.WeaponType.ARROWS, ItemClass.WeaponType.MACE, ItemClass.WeaponType.BOW, ItemClass.WeaponType.CLUB };
+		int[] armor = { ItemClass.TYPE_SHIELD, ItemClass.TYPE_BOOTS, ItemClass.TYPE_HELMET, ItemClass.TYPE_ROBE, ItemClass.TYPE_ARMOR };
 
 		for (int lvl = lvlmin; lvl <= lvlmax; lvl++)
 		{
@@ -259,7 +261,7 @@ public class ShopsClass
 		{
 			u.graphic = (short)graphic;
 		}
-		ME.UnitTemplates.AutoLevelUnit(u, lvl - 1, 2, ME.SkillLUT);
+		ME.UnitTemplates.AutoLevelUnit(u, lvl - 1, DifficultyWindow.DIFFICULTY_MEDIUM, ME.SkillLUT);
 		ME.UnitTemplates.AutoEquipUnit(u, lvl, lvl, true, false);
 		return u;
 	}
