@@ -247,7 +247,7 @@ public class ItemsWindow : MonoBehaviour
 				bflash_timer = 0;
 				bflash_updown = !bflash_updown;
 			}
-			Color32 origColor = (Color32)ItemButtons[selectedbutton].GetComponent<ItemDrag>().GetOrigColor();
+			Color32 origColor = ItemButtons[selectedbutton].GetComponent<ItemDrag>().GetOrigColor();
 			Color32 alterColor;
 			if (bflash_updown)
 			{
@@ -470,7 +470,7 @@ public class ItemsWindow : MonoBehaviour
 		{
 			max = 1;
 		}
-		Slider.GetComponent<Scrollbar>().value = (float)index / (float)max;
+		Slider.GetComponent<Scrollbar>().value = (float)index / max;
 
 		bool scroll = ItemList.Count > ItemButtons.Length;
 		Slider.SetActive(scroll);

@@ -944,7 +944,7 @@ public class MapEngine : MonoBehaviour
 	private void QueueMapEvent(int sequence)
 	{
 		MapEventClass ev = new MapEventClass();
-		ev.type = (int)MapEventDefs.TYPE_LOADMAPEVENT;
+		ev.type = MapEventDefs.TYPE_LOADMAPEVENT;
 		ev.vars.Add(sequence);
 		GetES().AddEvent(ev);
 	}
@@ -975,7 +975,7 @@ public class MapEngine : MonoBehaviour
 
 			GetES().ExitMapAnim();
 			MapEventClass ev = new MapEventClass();
-			ev.type = (int)MapEventDefs.TYPE_LOADNEWMAP;
+			ev.type = MapEventDefs.TYPE_LOADNEWMAP;
 			ev.vars.Add(info.index);
 			ev.vars.Add(0);
 			ev.truefalse = (info.index != SaveData.currentmap);
@@ -990,7 +990,7 @@ public class MapEngine : MonoBehaviour
 			SaveData.PlayerParty.ClearActionsAndGoals();
 			ShopsClass.Shop shop = SaveData.Shops.ShopList[info.index];
 			if (shop.doorislocked)
-				Window_Dialog.GetComponent<DialogWindow>().OpenAnimation((int)MapEventDefs.TYPE_DIAG_DOORLOCKED, info.index, x, y, 49);
+				Window_Dialog.GetComponent<DialogWindow>().OpenAnimation(MapEventDefs.TYPE_DIAG_DOORLOCKED, info.index, x, y, 49);
 			else
 				GetES().EnterShop(shop.type, info.index);
 		}
@@ -1012,10 +1012,10 @@ public class MapEngine : MonoBehaviour
 		switch (info.type)
 		{
 		case MapClass.INFO_CHEST:
-			dialog.OpenAnimation((int)MapEventDefs.TYPE_DIAG_OPENCHEST, 0, x, y, 36);
+			dialog.OpenAnimation(MapEventDefs.TYPE_DIAG_OPENCHEST, 0, x, y, 36);
 			return;
 		case MapClass.INFO_SIGN:
-			dialog.OpenAnimation((int)MapEventDefs.TYPE_DIAG_READSIGN, info.index, x, y, 49);
+			dialog.OpenAnimation(MapEventDefs.TYPE_DIAG_READSIGN, info.index, x, y, 49);
 			return;
 		case MapClass.INFO_SWITCH:
 		{
@@ -1025,7 +1025,7 @@ public class MapEngine : MonoBehaviour
 			if (info.index > 0)
 			{
 				MapEventClass ev = new MapEventClass();
-				ev.type = (int)MapEventDefs.TYPE_DIAG_SWITCH;
+				ev.type = MapEventDefs.TYPE_DIAG_SWITCH;
 				ev.vars.Add(graphic);
 				ev.vars.Add(info.index);
 				ev.strings.Add(string.Empty);
@@ -1081,7 +1081,7 @@ public class MapEngine : MonoBehaviour
 		}
 		if (party.Dialog > 0)
 		{
-			Window_Dialog.GetComponent<DialogWindow>().OpenAnimation((int)MapEventDefs.TYPE_DIAG_TALKTOPARTY, party.UniqueID, party.location.GetTileNowX(), party.location.GetTileNowY(), 49);
+			Window_Dialog.GetComponent<DialogWindow>().OpenAnimation(MapEventDefs.TYPE_DIAG_TALKTOPARTY, party.UniqueID, party.location.GetTileNowX(), party.location.GetTileNowY(), 49);
 		}
 	}
 
@@ -1221,7 +1221,7 @@ public class MapEngine : MonoBehaviour
 
 		// The intro ends faded to black; fade back in.
 		MapEventClass ev = new MapEventClass();
-		ev.type = (int)MapEventDefs.TYPE_GUI_FADEOUT;
+		ev.type = MapEventDefs.TYPE_GUI_FADEOUT;
 		ev.colors.Add(new ByteColor(0, 0, 0, 255));
 		ev.floats.Add(2f);
 		GetES().AddEvent(ev);

@@ -94,7 +94,7 @@ public class UnitClass
 			flags |= FLAG_ALLY;
 		}
 
-		foreach( UnitClassLUTClass.ClassSkillLevelGuide guide in Ptr_UnitLUT.Table[(int)unitclass].SkillLevelGuide )
+		foreach( UnitClassLUTClass.ClassSkillLevelGuide guide in Ptr_UnitLUT.Table[unitclass].SkillLevelGuide )
 		{
 			if( guide.leveltolearn <= 1 )
 			{
@@ -108,7 +108,7 @@ public class UnitClass
 	{
 		unitclass = uclass;
 
-		UnitClassLUTClass.UnitInfo info = Ptr_UnitLUT.Table[(int)unitclass];
+		UnitClassLUTClass.UnitInfo info = Ptr_UnitLUT.Table[unitclass];
 		graphic = info.graphic;
 		scale = info.scale;
 
@@ -362,7 +362,7 @@ public class UnitClass
 		{
 			return false;
 		}
-		if( !IsSpellForPlace( Ptr_SkillLUT.Table[(int)skill.type].type, incombat ) )
+		if( !IsSpellForPlace( Ptr_SkillLUT.Table[skill.type].type, incombat ) )
 		{
 			return false;
 		}
@@ -416,7 +416,7 @@ public class UnitClass
 			}
 			for( int k=0; k<slot.item.skills.Length; k++ )
 			{
-				int t = (int)slot.item.skills[k].type;
+				int t = slot.item.skills[k].type;
 				if( t > 0 && t < Skills.Length && Ptr_SkillLUT.Table[t].used )
 				{
 					Skills[t].AddToPlus( (short)slot.item.skills[k].level );
@@ -684,7 +684,7 @@ public class UnitClass
 		{
 			return 0;
 		}
-		return (int)slot.item.type;
+		return slot.item.type;
 	}
 
 	/// Hand used for weapon skills: the right hand if it can attack, else the left.
@@ -892,7 +892,7 @@ public class UnitClass
 	/// no move, each further 100 for one hex.
 	public int GetMovementRange( UnitClassLUTClass Ptr_UnitLUT )
 	{
-		int move = Ptr_UnitLUT.Table[(int)unitclass].mobility;
+		int move = Ptr_UnitLUT.Table[unitclass].mobility;
 		move += Skills[SkillLUTClass.MOBILITY].GetCurrent();
 		move += Effects.GetEffectStrength( EffectsClass.TYPE_HASTE );
 		move -= Effects.GetEffectStrength( EffectsClass.TYPE_SLOW );
