@@ -146,9 +146,9 @@ public class GameEngine : MonoBehaviour
 		Flashes.RemoveAll(f => f.sprites.Count == 0);
 	}
 
-	void SetFlashColor(FlashClass flash, int c)
+	void SetFlashColor(FlashClass flash, int step)
 	{
-		Color col = flash.colors[c].ToColor();
+		Color col = flash.colors[step].ToColor();
 		foreach (SpriteRenderer sr in flash.sprites)
 		{
 			// Renderers destroyed during the flash are skipped.

@@ -353,10 +353,10 @@ public class MapEngine : MonoBehaviour
 	public void SetWindowEnabled(GameObject window, bool active, bool interactive)
 	{
 		window.SetActive(active);
-		bool was;
-		if (!windowsInteractive.TryGetValue(window, out was)) was = true;
+		bool wasinteractive;
+		if (!windowsInteractive.TryGetValue(window, out wasinteractive)) wasinteractive = true;
 		windowsInteractive[window] = interactive;
-		SetButtonsEnabled(window.transform, interactive, was);
+		SetButtonsEnabled(window.transform, interactive, wasinteractive);
 	}
 
 	private Dictionary<GameObject, bool> windowsInteractive = new Dictionary<GameObject, bool>();
@@ -566,7 +566,7 @@ public class MapEngine : MonoBehaviour
 	public void CloseUnitWindow()
 	{
 		// The whole map screen comes back: the save window opened from the unit window's settings
-		// has switched the screen since (OpenWindow 3, then 2).
+		// has switched the screen since (OpenWindow WINDOW_SAVES, then WINDOW_SETTINGS).
 		OpenWindow(WINDOW_MAP);
 		LevelupNextPlayerUnit();
 	}
@@ -1068,10 +1068,10 @@ public class MapEngine : MonoBehaviour
 			return;
 		}
 
-		int e = SaveData.Quests.CheckNPCForQuest(party, this);
-		if (e > 0)
+		int questevent = SaveData.Quests.CheckNPCForQuest(party, this);
+		if (questevent > 0)
 		{
-			QueueMapEvent(e);
+			QueueMapEvent(questevent);
 			return;
 		}
 		if (party.MeetEvent > 0)

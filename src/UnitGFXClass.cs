@@ -131,9 +131,9 @@ public class UnitGFXClass : MonoBehaviour
 	/// <summary>
 	/// Dead units are drawn greyed and stop walking.
 	/// </summary>
-	public void SetAliveDead(bool a)
+	public void SetAliveDead(bool isalive)
 	{
-		alive = a;
+		alive = isalive;
 		tint = alive ? new Color32(255, 255, 255, 255) : DEADCOLOR;
 		if (!alive)
 		{
