@@ -49,16 +49,16 @@ public class BagClass {
         if (item.IsEmpty())
             return;
 
+        //handle a num==0 as a flag to add all items in the stack
+        if (num == 0)
+            num = item.number;
+        
         //if it's an unstackable item that needs to respect the cap...
-        if (capat99 && CountItemsOfSameType(item) > 99 - (num == 0 ? item.number : num)){
+        if (capat99 && CountItemsOfSameType(item) > 99 - num){
             return;
         }
 
         bool stacked = false;
-        
-        //handle a num==0 as a flag to add all items in the stack
-        if (num == 0)
-            num = item.number;
         
         //search through bag for similar element
 		for (int i = 0; i < itemlist.Count && ! stacked; i++){
