@@ -378,15 +378,17 @@ public class SaveWindowClass : MonoBehaviour
         {
             using (Stream stream = File.Open(SaveFileName, FileMode.Open))
             {
-                Ptr_MapEngineObj.GetComponent<MapEngine>().CloseCurrentMap();
-
                 byte[] safeBytes = new byte[VERSION_LENGTH + NAME_LENGTH + TIME_LENGTH];
 
                 stream.Read(safeBytes, 0, safeBytes.Length);
 
                 //Set data from load here
                 BinaryFormatter formatter = new BinaryFormatter();
-                Ptr_MapEngineObj.GetComponent<MapEngine>().SaveData = (MapEngine.SaveDataClass)formatter.Deserialize(stream);
+                formatter.Binder = new SaveDataBinder();
+                MapEngine.SaveDataClass loaded = (MapEngine.SaveDataClass)formatter.Deserialize(stream);
+                // The map closes only once the file has been read, so a failed load leaves the game as it was.
+                Ptr_MapEngineObj.GetComponent<MapEngine>().CloseCurrentMap();
+                Ptr_MapEngineObj.GetComponent<MapEngine>().SaveData = loaded;
 
                 //Close File
                 stream.Flush();
@@ -409,5 +411,25 @@ public class SaveWindowClass : MonoBehaviour
     {
         Ptr_MapEngineObj.GetComponent<MapEngine>().Sound.Play(12);
         Ptr_Close();
+    }
+
+    // A save holds only the game's own classes and lists of them or of plain values; a file that
+    // names any other type fails to load before that type is made.
+    class SaveDataBinder : System.Runtime.Serialization.SerializationBinder
+    {
+        public override System.Type BindToType(string assemblyName, string typeName)
+        {
+            System.Type type = System.Type.GetType(typeName + ", " + assemblyName);
+            if (!IsSaveDataType(type))
+                throw new System.Runtime.Serialization.SerializationException("Not a save data type: " + typeName);
+            return type;
+        }
+
+        static bool IsSaveDataType(System.Type type)
+        {
+            if (type == null) return false;
+            if (type.IsPrimitive || type == typeof(string) || type.Assembly == typeof(MapEngine).Assembly) return true;
+            return type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>) && IsSaveDataType(type.GetGenericArguments()[0]);
+        }
     }
 }

@@ -113,7 +113,7 @@ public class SaveTests
 	}
 
 	[Fact]
-	public void ASaveThatCannotBeWrittenOrASlotOfAnotherVersionFailsAndTheGameStaysAsItWas()
+	public void ASaveThatCannotBeWrittenOrASlotOfAnotherVersionOrOfOtherDataFailsAndTheGameStaysAsItWas()
 	{
 		MapEngine me = Driver.NewGame();
 		var at = At(me);
@@ -121,6 +121,12 @@ public class SaveTests
 		byte[] header = new byte[74];
 		BitConverter.GetBytes(126).CopyTo(header, 0);
 		File.WriteAllBytes(Path.Combine(Driver.DataPath, "Saves", "MQSave2.sav"), header);
+		// Slot 3: this version's header, then something other than a game's save data.
+		var other = new MemoryStream();
+		BitConverter.GetBytes(127).CopyTo(header, 0);
+		other.Write(header);
+		new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(other, new Version(1, 0));
+		File.WriteAllBytes(Path.Combine(Driver.DataPath, "Saves", "MQSave3.sav"), other.ToArray());
 
 		OpenSettings();
 		Driver.Do("S");
@@ -131,6 +137,9 @@ public class SaveTests
 		Driver.Do("L");
 		Driver.Do("Alpha2");
 		Assert.Contains("载入失败！Incompatable Save File Versions: v126 VS v127", Driver.Do("wait 0.1"));
+		Driver.Do("Alpha3");
+		Assert.Contains("载入失败！System.Runtime.Serialization.SerializationException: Not a save data type: System.Version", Driver.Do("wait 0.1"));
+		Driver.Do("Escape");
 		Assert.Equal(at, At(me));
 		Assert.True(me.SaveData.PlayerParty.Ptr_MapGraphic.activeSelf);
 	}
