@@ -438,6 +438,8 @@ public class PartyClass {
 
 		PartyGoalClass PG = new PartyGoalClass();
 		PG.type = GlobalHelp.PARTY_GOAL_CHECKEVENT;
+		PG.posx = (short)location.GetTileNowX();
+		PG.posy = (short)location.GetTileNowY();
 		Poss.Add(PG);
 
 		// The list is a weighted draw. Away from the player the check-event goal has four entries
@@ -490,10 +492,10 @@ public class PartyClass {
 			PG2.type = GlobalHelp.PARTY_GOAL_GOTO;
 			PG2.posx = (short)mapx;
 			PG2.posy = (short)(mapy + 1);
-			if (pdir != GlobalHelp.DIR_UP) {
+			if (pdir != GlobalHelp.DIR_DOWN) {
 				Poss.Add(PG2);
 			}
-			if (pdir == GlobalHelp.DIR_DOWN) {
+			if (pdir == GlobalHelp.DIR_UP) {
 				Poss.Add(PG2);
 				Poss.Add(PG2);
 				Poss.Add(PG2);
@@ -506,10 +508,10 @@ public class PartyClass {
 			PG2.type = GlobalHelp.PARTY_GOAL_GOTO;
 			PG2.posx = (short)mapx;
 			PG2.posy = (short)(mapy - 1);
-			if (pdir != GlobalHelp.DIR_DOWN) {
+			if (pdir != GlobalHelp.DIR_UP) {
 				Poss.Add(PG2);
 			}
-			if (pdir == GlobalHelp.DIR_UP) {
+			if (pdir == GlobalHelp.DIR_DOWN) {
 				Poss.Add(PG2);
 				Poss.Add(PG2);
 				Poss.Add(PG2);
@@ -522,7 +524,8 @@ public class PartyClass {
 
 		// Enemies chase only while the player is inside their leash square; the entry with the
 		// smallest Manhattan distance to the player wins, and ties keep the earliest entry. Poss
-		// is never empty because the check-event entry is always added.
+		// is never empty because the check-event entry is always added; it ranks as the party's
+		// own tile, where the party stays.
 		if ((alignment == GlobalHelp.PARTY_ALIGNMENT_ENEMY)&&(Mathf.Abs(playerpos.x - location.anchor.x) <= distance)&&(Mathf.Abs(playerpos.y - location.anchor.y) <= distance)) {
 			for (int j=0; j<Poss.Count; j++) Poss[j].rank = (Mathf.Abs(playerpos.x - Poss[j].posx) + Mathf.Abs(playerpos.y - Poss[j].posy));
 			int bestrank = Poss[pick].rank;
