@@ -596,7 +596,7 @@ public class CombatUnitClass
 				else { //if there's not unit on the hex
 					
 					// Types 41 and 40 summon only onto empty hexes. Every empty hex in the area
-					// spawns one unit, each placed at the spell's centre x and y rather than at h.
+					// spawns one unit, placed on that hex.
 					if( Ptr_Move.spell.spell.type == 41 ) {
 						MapEngine Ptr_MapEng = Ptr_CombatEngine.Ptr_MapEngineObj.GetComponent<MapEngine>();
 						UnitClass Ptr_U = new UnitClass();
@@ -627,7 +627,7 @@ public class CombatUnitClass
 
 						CombatUnitClass Ptr_Golem = new CombatUnitClass();
 						Ptr_Golem.Create( simulation, Ptr_U, alignment, Ptr_CombatEngine.Ptr_MapEngineObj, Ptr_CombatEngine.Ptr_UnitGFXObj, Ptr_CombatEngine.Ptr_Units);
-						Ptr_Golem.SetOnHex( Ptr_Move.spell.x, Ptr_Move.spell.y, Ptr_CombatEngine.Grid);
+						Ptr_Golem.SetOnHex( h.x, h.y, Ptr_CombatEngine.Grid);
 						// The summon gets flag 32 and effect 1 at strength 100 for the spell's
 						// duration.
 						Ptr_Golem.Ptr_ShapeShift.SetFlag( 32 );
@@ -669,7 +669,7 @@ public class CombatUnitClass
 						
 						CombatUnitClass Ptr_Skeleton = new CombatUnitClass();
 						Ptr_Skeleton.Create(simulation, Ptr_U, alignment, Ptr_CombatEngine.Ptr_MapEngineObj, Ptr_CombatEngine.Ptr_UnitGFXObj, Ptr_CombatEngine.Ptr_Units);
-						Ptr_Skeleton.SetOnHex(Ptr_Move.spell.x, Ptr_Move.spell.y, Ptr_CombatEngine.Grid);
+						Ptr_Skeleton.SetOnHex(h.x, h.y, Ptr_CombatEngine.Grid);
 						Ptr_Skeleton.Ptr_ShapeShift.SetFlag( 32 );
 						Ptr_Skeleton.is_summoned = true;
 						// Unlike the type-41 summon, this duration comes from the spell skill's
