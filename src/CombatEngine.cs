@@ -831,6 +831,11 @@ public class CombatEngine:MonoBehaviour {
 			
 			if (Units[Status.Unit].Ptr_ShapeShift.Effects.HasEffect(EffectsClass.TYPE_POISON)){
 				int dmg = Units[Status.Unit].Ptr_ShapeShift.TakePoisonDamage(false);
+				// As with a killing hit, a shape-shifted unit killed by poison turns back instead of dying.
+				if (!Units[Status.Unit].Ptr_ShapeShift.IsFlagOn(ShapeShifter.FLAG_ALIVE) && Units[Status.Unit].Ptr_ShapeShift.Effects.HasEffect(EffectsClass.TYPE_SHAPESHIFT)) {
+					Units[Status.Unit].RevertForm();
+					CombatEventHandler.ShapeShiftAnim(new List<CombatUnitClass>{ Units[Status.Unit] }, 51);
+				}
 				string tmpdmg = "";
 				tmpdmg += UsefulFunctions.ToMiniStat(dmg);
 				Coords dmghex = Units[Status.Unit].hex;

@@ -395,4 +395,29 @@ public class BattleTests
 		Assert.Equal((empty.x, empty.y), (skeleton.hex.x, skeleton.hex.y));
 		Assert.True(skeleton.UnitGFX.GetComponent<UnitGFXClass>().Ptr_Sprite.activeInHierarchy);
 	}
+	[Fact]
+	public void ABearKilledByPoisonAtTheStartOfItsTurnTurnsBackIntoTheDruid()
+	{
+		MapEngine me = IntoTurns(4);
+		UnitClass druid = me.SaveData.PlayerParty.members[0];
+		CombatUnitClass d = Unit(druid.name);
+		druid.Skills[SkillLUTClass.MAGIC].AddToFloor(200);
+		Driver.Do("S");
+		Driver.Do("Alpha1");
+		Driver.Do("Return");
+		Tap(d.hex);
+		Driver.Do("wait 1");
+		Driver.Do("Return");
+		NextPlayerTurn();
+		Assert.NotSame(d.Ptr_OriginalUnit, d.Ptr_ShapeShift);
+
+		// The bear is the party's last unit, and a poisoned hit leaves it less health than the poison takes.
+		me.SaveData.PlayerParty.members[1].Damage(SkillLUTClass.HEALTH, EffectsClass.DAMAGE_SPECIAL, 0, false, true, true);
+		d.Ptr_ShapeShift.Effects.AddEffect(EffectsClass.TYPE_POISON, 100, 2000);
+		d.Ptr_ShapeShift.Damage(SkillLUTClass.HEALTH, EffectsClass.DAMAGE_SPECIAL, d.Ptr_ShapeShift.Skills[SkillLUTClass.HEALTH].GetCurrent() - 5, false, false, true);
+		Driver.Do("D");
+		NextPlayerTurn();
+		Assert.Same(d, CE.GetCurrentMovingUnit());
+		Assert.Same(d.Ptr_OriginalUnit, d.Ptr_ShapeShift);
+	}
 }
