@@ -395,6 +395,7 @@ public class BattleTests
 		Assert.Equal((empty.x, empty.y), (skeleton.hex.x, skeleton.hex.y));
 		Assert.True(skeleton.UnitGFX.GetComponent<UnitGFXClass>().Ptr_Sprite.activeInHierarchy);
 	}
+
 	[Fact]
 	public void ABearKilledByPoisonAtTheStartOfItsTurnTurnsBackIntoTheDruid()
 	{
